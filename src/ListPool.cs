@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+internal static class ListPool<T>
+{
+	/// <summary>
+	/// Released lists are cleared, so Get hands out an empty list.
+	/// </summary>
+	private static readonly ObjectPool<List<T>> s_ListPool = new ObjectPool<List<T>>(null, delegate(List<T> l)
+	{
+		l.Clear();
+	});
+
+    public static List<T> Get()
+	{
+		return s_ListPool.Get();
+	}
+
+    public static void Release(List<T> toRelease)
+	{
+		s_ListPool.Release(toRelease);
+	}
+}
