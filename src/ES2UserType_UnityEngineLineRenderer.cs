@@ -1,5 +1,4 @@
 using UnityEngine;
-using ES2Internal;
 
 /// <summary>
 /// Easy Save 2 serializer for LineRenderer; Read must consume values in exactly the order Write

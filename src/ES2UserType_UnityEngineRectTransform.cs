@@ -1,5 +1,4 @@
 using UnityEngine;
-using ES2Internal;
 
 /// <summary>
 /// Only hideFlags is stored for a RectTransform; anchors, size and position are neither written nor

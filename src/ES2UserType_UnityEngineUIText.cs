@@ -1,5 +1,4 @@
 using UnityEngine;
-using ES2Internal;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
-using DG.Tweening;
 using UnityEngine;
-using static evlera.TweenHelper;
+using static TweenHelper;
 
 namespace evlera
 {

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using static evlera.TweenHelper;
+using static TweenHelper;
 
 namespace evlera
 {

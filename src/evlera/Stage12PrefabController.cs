@@ -77,7 +77,7 @@ namespace evlera
             yield return StartCoroutine(bokuPrefabController.PlayFenchAway());
             bokuGameObject.SetActive(false);
             yield return new WaitForSeconds(0.5f);
-            MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)common.DOORLOCKED);
+            MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.DoorGacha);
 
             doorCloseGameObject.SetActive(false);
             doorOpenGameObject.SetActive(true);

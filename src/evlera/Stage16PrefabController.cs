@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using MiniJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

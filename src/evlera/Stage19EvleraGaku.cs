@@ -1,8 +1,6 @@
-using MiniJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Playables;
 
 namespace evlera
 {

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using MiniJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Playables;
 
 namespace evlera
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 using UnityEngine;
-using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

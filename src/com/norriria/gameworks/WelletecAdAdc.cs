@@ -3,7 +3,6 @@ using BestHTTP;
 using UnityEngine;
 using com.norriria.gameworks.webview;
 using Newtonsoft.Json.Linq;
-using com.norriria.log;
 
 namespace com.norriria.gameworks
 {

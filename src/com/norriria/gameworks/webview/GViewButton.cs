@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Design;
 using com.norriria.gameworks;
-using com.norriria.log;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

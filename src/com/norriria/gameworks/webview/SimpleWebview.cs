@@ -1,4 +1,3 @@
-using com.norriria.log;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,0 +1,173 @@
+// Stand-in for Unity's Application, Screen, Debug, Texture2D, ScreenCapture and the Android bridge
+// (AndroidJavaObject/AndroidJavaClass), which only logs its calls and gives the type's default.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
+        Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
+        Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
+        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+    }
+
+    public static class Application
+    {
+        /// <summary>Fixed to Android: on other platforms the payment code pays at once.</summary>
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
+        public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
+        public static string dataPath { get { return Path.Combine(EngineHost.ProjectRoot, "Assets"); } }
+        public static string version = "1.0";
+        public static string identifier = "com.norrevo.evlera";
+        public static int targetFrameRate = -1;
+        public static bool runInBackground;
+
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                var c = CultureInfo.CurrentUICulture;
+                switch (c.TwoLetterISOLanguageName)
+                {
+                    case "zh":
+                        return c.Name.Contains("Hant") || c.Name.EndsWith("TW") || c.Name.EndsWith("HK") || c.Name.EndsWith("MO")
+                            ? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
+                    case "ja": return SystemLanguage.Japanese;
+                    case "en": return SystemLanguage.English;
+                    default:
+                        var e = c.EnglishName.Split(' ')[0];
+                        return Enum.TryParse(e, out SystemLanguage l) ? l : SystemLanguage.Unknown;
+                }
+            }
+        }
+
+        public static NetworkReachability internetReachability
+        {
+            get
+            {
+                bool up = NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up
+                    && n.NetworkInterfaceType != NetworkInterfaceType.Loopback);
+                return up ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            }
+        }
+
+        public static void OpenURL(string url) { Engine.Log("[OpenURL] " + url); }
+        public static void Quit() { Engine.Log("[Quit]"); }
+    }
+
+    public static class Screen
+    {
+        public static int width { get { return 1080; } }
+        public static int height { get { return 1920; } }
+        public static int sleepTimeout;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogError(object message) { Engine.Log("Error: " + message); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogException(Exception e) { Engine.LogException(e); }
+        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
+        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+    }
+
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+    public sealed class Texture2D : Texture
+    {
+        byte[] pixels;
+
+        public Texture2D(int width, int height) { Resize(width, height); }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+
+        void Resize(int w, int h)
+        {
+            width = w;
+            height = h;
+            pixels = new byte[w * h * 4];
+        }
+
+        public void Apply() { }
+
+        /// <summary>An empty texture has nothing to encode.</summary>
+        public byte[] EncodeToJPG(int quality = 75)
+        {
+            if (width == 0 || height == 0) return new byte[0];
+            using (var ms = new MemoryStream())
+            {
+                new StbImageWriteSharp.ImageWriter().WriteJpg(pixels, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms, quality);
+                return ms.ToArray();
+            }
+        }
+
+        public bool LoadImage(byte[] data)
+        {
+            try
+            {
+                var img = StbImageSharp.ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+                Resize(img.Width, img.Height);
+                pixels = img.Data;
+                return true;
+            }
+            catch (Exception) { return false; }
+        }
+    }
+
+    public static class ScreenCapture
+    {
+        /// <summary>Nothing is rendered here, so the capture is a blank screen-sized texture.</summary>
+        public static Texture2D CaptureScreenshotAsTexture() { return new Texture2D(Screen.width, Screen.height); }
+    }
+
+    public class AndroidJavaObject : IDisposable
+    {
+        readonly string className;
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            this.className = className;
+            if (!(this is AndroidJavaClass)) Log("new", args);
+        }
+
+        void Log(string method, object[] args)
+        {
+            var a = args == null ? "" : string.Join(", ", args.Select(x => x is string s ? "\"" + s + "\"" : x is AndroidJavaObject o ? o.className : Convert.ToString(x, CultureInfo.InvariantCulture)));
+            Engine.Log("[Android] " + className + "." + method + "(" + a + ")");
+        }
+
+        T Result<T>()
+        {
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className, (object[])null);
+            return default(T);
+        }
+
+        public void Call(string methodName, params object[] args) { Log(methodName, args); }
+        public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Result<T>(); }
+        public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
+        public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Result<T>(); }
+        public T Get<T>(string fieldName) { Log(fieldName, null); return Result<T>(); }
+        public T GetStatic<T>(string fieldName) { Log(fieldName, null); return Result<T>(); }
+        public void Set<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
+        public void SetStatic<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}
