@@ -106,7 +106,8 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
             {
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == argc && !m.IsGenericMethod);
+                    .Where(m => m.Name == name && !m.IsGenericMethod && m.GetParameters().Skip(argc).All(p => p.IsOptional) && m.GetParameters().Length >= argc)
+                    .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
                 if (found != null) break;
             }
             return methods[key] = found;
@@ -121,7 +122,9 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                var result = m.Invoke(c, hasArg ? new[] { Convert(arg, m.GetParameters()[0].ParameterType) } : null);
+                var ps = m.GetParameters();
+                var args = ps.Select((p, i) => i == 0 && hasArg ? Convert(arg, p.ParameterType) : p.DefaultValue).ToArray();
+                var result = m.Invoke(c, args);
                 if (result is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
             }
             catch (Exception e) { LogException(e); }

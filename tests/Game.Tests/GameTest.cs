@@ -32,6 +32,12 @@ namespace Game.Tests
             foreach (var line in lines) GamePlayer.Run(line);
         }
 
+        /// <summary>From the start screen through Top into stage n, as the buttons do.</summary>
+        protected void EnterStage(int n)
+        {
+            Run("send StartSceneController OnClickStartButton", "send TopSceneController OnClickStageSelect " + n);
+        }
+
         protected static bool Logged(string text) { return EngineHost.Lines.Any(l => l.Contains(text)); }
 
         protected static GameObject Find(string name) { return EngineHost.FindObject(name); }
