@@ -143,6 +143,9 @@ namespace UnityEngine
             if (!(this is AndroidJavaClass)) Log("new", args);
         }
 
+        // An object the Java side hands back: nothing is constructed, so nothing is logged.
+        AndroidJavaObject(string className) { this.className = className; }
+
         void Log(string method, object[] args)
         {
             var a = args == null ? "" : string.Join(", ", args.Select(x => x is string s ? "\"" + s + "\"" : x is AndroidJavaObject o ? o.className : Convert.ToString(x, CultureInfo.InvariantCulture)));
@@ -151,7 +154,7 @@ namespace UnityEngine
 
         T Result<T>()
         {
-            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className, (object[])null);
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className);
             return default(T);
         }
 

@@ -68,10 +68,17 @@ namespace UnityEngine
                     if (!mb.destroyed) Engine.Message(mb, message, arg, arg != null);
         }
 
-        /// <summary>An object of the loaded scenes by name or path ("a/b"), active or not.</summary>
+        /// <summary>
+        /// An object of the loaded scenes by name or path ("a/b"), active or not; "name[k]" is the
+        /// k-th (from 0) of the objects of that name, in hierarchy order.
+        /// </summary>
         public static GameObject FindObject(string nameOrPath)
         {
             var all = Engine.AllLiveObjects();
+            var m = System.Text.RegularExpressions.Regex.Match(nameOrPath, @"^(.*)\[(\d+)\]$");
+            if (m.Success)
+                return all.Where(g => g.name == m.Groups[1].Value || Engine.PathOf(g).EndsWith("/" + m.Groups[1].Value))
+                    .ElementAtOrDefault(int.Parse(m.Groups[2].Value));
             return all.FirstOrDefault(g => Engine.PathOf(g) == nameOrPath)
                 ?? all.Where(g => g.name == nameOrPath || Engine.PathOf(g).EndsWith("/" + nameOrPath))
                       .OrderByDescending(g => g.activeInHierarchy).FirstOrDefault();

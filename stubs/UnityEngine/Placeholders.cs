@@ -102,7 +102,8 @@ namespace UnityEngine
                 var found = t.gameObject.components.FirstOrDefault(x => type.IsInstanceOfType(x) && !x.destroyed);
                 if (found != null) return found;
             }
-            var controller = SceneManager.LoadedScenes().SelectMany(s => s.roots)
+            // A scene's root controller: the root object named after its component's type.
+            var controller = SceneManager.LoadedScenes().SelectMany(s => s.roots).Where(r => r.name == type.Name)
                 .Select(r => r.components.FirstOrDefault(x => type.IsInstanceOfType(x))).FirstOrDefault(x => x != null);
             if (controller != null) return controller;
             return Child(owner, name).AddComponent(type);
