@@ -304,6 +304,23 @@ namespace UnityEngine.UI
         public bool supportRichText = true;
 
         internal override string Describe() { return base.Describe() + " \"" + m_Text.Replace("\n", "\\n") + "\""; }
+
+        public int resizeTextMaxSize = 40;
+        readonly TextGenerator generator = new TextGenerator();
+        public TextGenerator cachedTextGenerator { get { return generator; } }
+
+        protected override void OnPopulateMesh(VertexHelper vh)
+        {
+            // The font is blank art, its glyphs have no extent: best fit always fits at the largest size.
+            generator.fontSizeUsedForBestFit = resizeTextForBestFit ? resizeTextMaxSize : fontSize;
+            base.OnPopulateMesh(vh);
+        }
+    }
+
+    /// <summary>The text layout of a Text: here only the font size it was laid out at.</summary>
+    public class TextGenerator
+    {
+        public int fontSizeUsedForBestFit { get; internal set; }
     }
 
     public class Selectable : EventSystems.UIBehaviour
