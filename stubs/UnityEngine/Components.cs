@@ -1,6 +1,6 @@
 // Stand-in for Unity's built-in components: Animator (records and logs its state; no clips, so no
 // animation event fires by itself), AudioSource (logs the clip it plays), CanvasGroup, Camera,
-// Canvas, Renderer, LineRenderer and RectTransformUtility.
+// Canvas, Renderer, LineRenderer (more of both in Rendering.cs) and RectTransformUtility.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -90,14 +90,14 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
     }
 
-    public class Renderer : Component
+    public partial class Renderer : Component
     {
         public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
     }
 
-    public sealed class LineRenderer : Renderer
+    public sealed partial class LineRenderer : Renderer
     {
         public Vector3[] positions = new Vector3[0];
         public int positionCount { get { return positions.Length; } set { System.Array.Resize(ref positions, value); } }

@@ -71,6 +71,8 @@ namespace UnityEngine
                 .SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed).Cast<Object>().ToArray();
         }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+
+        public HideFlags hideFlags { get; set; }
     }
 
     public sealed class GameObject : Object

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Xunit;
 
@@ -93,6 +96,73 @@ namespace Game.Tests
             float x = 4.1f, y = -2.05f;
             AssertOffsets(new[] { x, y, x, -y, -x, y, -x, -y, x, 0, -x, 0, 0, y, 0, -y, 0, 0 }, v);
             Assert.Equal(new Color32(0, 0, 255, 64), v[0].color);
+        }
+
+        static JToken Stored(string dataPath, string key)
+        {
+            return JObject.Parse(File.ReadAllText(Path.Combine(dataPath, "ES2Default.txt")))[key];
+        }
+
+        [Fact]
+        public void LineRendererLoadsBackEveryValueItsUserTypeWrote()
+        {
+            var line = new GameObject("line").AddComponent<LineRenderer>();
+            line.startWidth = 0.5f; line.endWidth = 0.25f; line.widthMultiplier = 2f;
+            line.startColor = Color.black; line.endColor = new Color(1, 0, 0);
+            line.useWorldSpace = false; line.loop = true; line.numCornerVertices = 3; line.numCapVertices = 4;
+            line.textureMode = LineTextureMode.Tile; line.alignment = LineAlignment.Local; line.enabled = false;
+            line.shadowCastingMode = ShadowCastingMode.TwoSided; line.receiveShadows = false;
+            line.lightmapIndex = 5; line.realtimeLightmapIndex = 6;
+            line.lightmapScaleOffset = new Vector4(1, 2, 3, 4); line.realtimeLightmapScaleOffset = new Vector4(5, 6, 7, 8);
+            line.motionVectorGenerationMode = MotionVectorGenerationMode.ForceNoMotion;
+            line.lightProbeUsage = LightProbeUsage.Off; line.reflectionProbeUsage = ReflectionProbeUsage.Simple;
+            line.sortingLayerName = "Front"; line.sortingLayerID = 7; line.sortingOrder = 9;
+            line.SetPositions(new[] { new Vector3(1, 2, 3), new Vector3(4, 5, 6) });
+
+            ES2.Save(line, "line");
+            var back = ES2.Load<LineRenderer>("line");
+            ES2.Save(back, "again");
+
+            Assert.NotSame(line, back);
+            Assert.Equal(37, ((JArray)Stored(DataPath, "line")).Count);
+            Assert.True(JToken.DeepEquals(Stored(DataPath, "line"), Stored(DataPath, "again")));
+            Assert.Equal(new[] { new Vector3(1, 2, 3), new Vector3(4, 5, 6) }, back.positions);
+            Assert.Equal("Front", back.sortingLayerName);
+        }
+
+        [Fact]
+        public void TextAndRectTransformKeepOnlyTheSettingsTheirUserTypesWrite()
+        {
+            var text = new GameObject("label").AddComponent<Text>();
+            text.text = "not saved";
+            text.alignment = TextAnchor.LowerRight;
+            text.horizontalOverflow = HorizontalWrapMode.Overflow;
+            text.verticalOverflow = VerticalWrapMode.Overflow;
+            text.fontStyle = FontStyle.Italic;
+            text.hideFlags = HideFlags.DontSave;
+            text.rectTransform.hideFlags = HideFlags.NotEditable;
+            ES2.Save(text, "text");
+            ES2.Save(text.rectTransform, "rect");
+
+            var back = ES2.Load<Text>("text");
+            Assert.Equal(new object[] { TextAnchor.LowerRight, HorizontalWrapMode.Overflow, VerticalWrapMode.Overflow, FontStyle.Italic, HideFlags.DontSave, "" },
+                new object[] { back.alignment, back.horizontalOverflow, back.verticalOverflow, back.fontStyle, back.hideFlags, back.text });
+            Assert.Equal(HideFlags.NotEditable, ES2.Load<RectTransform>("rect").hideFlags);
+            Assert.Single((JArray)Stored(DataPath, "rect"));
+        }
+
+        [Fact]
+        public void EasySaveUtilsSavesLoadsDefaultsAndDeletes()
+        {
+            EasySaveUtils.SaveData("{\"a\":1}", "json");
+            EasySaveUtils.SaveData(7, "count");
+            Assert.Equal("{\"a\":1}", EasySaveUtils.LoadData("json"));
+            Assert.Equal(7, EasySaveUtils.LoadData<int>("count"));
+            Assert.Equal(0, EasySaveUtils.LoadData<int>("missing"));
+            Assert.Null(EasySaveUtils.LoadData("missing"));
+            EasySaveUtils.DeleteData("json");
+            Assert.Null(EasySaveUtils.LoadData("json"));
+            Assert.Equal(7, EasySaveUtils.LoadData<int>("count"));
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Easy Save 2 plug-in: values saved under a tag, in a JSON file under
 // Application.persistentDataPath. An identifier "file?tag=name" names the file and the tag; a plain
-// identifier is a tag in the default file.
+// identifier is a tag in the default file. A value whose type has an ES2Type goes through it (ES2Type.cs).
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -35,7 +35,7 @@ public static class ES2
     {
         Split(identifier, out var file, out var tag);
         var all = Read(file);
-        all[tag] = JToken.FromObject(data);
+        all[tag] = ES2Writer.Token(data);
         Write(file, all);
     }
 
@@ -44,7 +44,7 @@ public static class ES2
         Split(identifier, out var file, out var tag);
         if (!Read(file).TryGetValue(tag, out var token))
             throw new KeyNotFoundException("Easy Save: no data saved with the tag " + tag);
-        return token.ToObject<T>();
+        return (T)ES2Reader.Value(token, typeof(T));
     }
 
     public static bool Exists(string identifier)
