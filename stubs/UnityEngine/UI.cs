@@ -166,6 +166,7 @@ namespace UnityEngine.UI
         public Graphic graphic { get { return GetComponent<Graphic>(); } }
         protected override void OnEnable() { if (graphic != null) graphic.SetVerticesDirty(); }
         protected override void OnDisable() { if (graphic != null) graphic.SetVerticesDirty(); }
+        protected override void OnValidate() { if (graphic != null) graphic.SetVerticesDirty(); }
         public abstract void ModifyMesh(VertexHelper vh);
     }
 
