@@ -38,6 +38,7 @@ namespace UnityEngine
             SceneManager.Reset();
             Engine.Reset();
             Resources.Reset();
+            Placeholders.RuntimeNames.Clear();
             Lines.Clear();
             Exceptions.Clear();
         }
@@ -106,6 +107,7 @@ namespace UnityEngine
         {
             sb.Append(new string(' ', indent * 2)).Append(g.name);
             if (!g.activeSelf) sb.Append(" (off)");
+            if (g.transform.localPosition != Vector3.zero) sb.Append(" at ").Append(g.transform.localPosition);
             var parts = g.components.Where(c => !(c is Transform) && !c.destroyed).Select(c => c.Describe()).ToList();
             if (parts.Count > 0) sb.Append(" [").Append(string.Join(", ", parts)).Append(']');
             sb.AppendLine();

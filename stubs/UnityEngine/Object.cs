@@ -101,6 +101,13 @@ namespace UnityEngine
             awoken = scene != null && scene.loaded && !Engine.Building;
         }
 
+        /// <summary>A name the game renames an object to (ItemGet's "item") is run-time content: Find invents no such child.</summary>
+        public override string name
+        {
+            get { return base.name; }
+            set { if (base.name.Length > 0 && base.name != value) Placeholders.RuntimeNames.Add(value); base.name = value; }
+        }
+
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
         public Scene scene { get { return new Scene(transform.root.gameObject.sceneData); } }

@@ -76,7 +76,7 @@ namespace UnityEngine
             foreach (var part in n.Split('/'))
             {
                 var next = t.children.FirstOrDefault(c => c.gameObject.name == part && !c.destroyed);
-                if (next == null && t.gameObject.placeholder) next = Placeholders.Child(t.gameObject, part).transform;
+                if (next == null && t.gameObject.placeholder && !Placeholders.RuntimeNames.Contains(part)) next = Placeholders.Child(t.gameObject, part).transform;
                 if (next == null) return null;
                 t = next;
             }

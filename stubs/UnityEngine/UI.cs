@@ -319,6 +319,12 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
+            Press();
+        }
+
+        /// <summary>Unity's own click path, which a tap runs; the player presses a button with `send <button> Press`.</summary>
+        void Press()
+        {
             if (IsActive() && interactable) m_OnClick.Invoke();
         }
     }
