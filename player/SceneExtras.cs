@@ -26,9 +26,9 @@ namespace Player
                     scene.GetRootGameObjects()[0].transform.Find("stageNumberGameObject").gameObject.tag = "StageSelectPrefab";
                     break;
                 case "Stage":
-                    // Its dialogs start closed, as the scene holds them.
                     var stage = scene.GetRootGameObjects()[0].transform;
                     HintSlots(stage.Find("hintDialog").gameObject);
+                    // Its dialogs start closed, as the scene holds them.
                     foreach (var closed in new[] { "menuDialog", "dialog", "itemFullDialog", "gameClearDialog", "gameOverDialog", "recipitErrorDialog", "keyLock", "tutorialGameObject" })
                         stage.Find(closed).gameObject.SetActive(false);
                     break;
