@@ -71,7 +71,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Finds a child by name or by a path "a/b"; a placeholder lacking it gets one, except a drop
-        /// target, whose children are what is dropped into it at run time.
+        /// target, whose children are what is dropped into it at run time, and a child of a name the
+        /// game gives objects at run time.
         /// </summary>
         public Transform Find(string n)
         {
@@ -79,7 +80,8 @@ namespace UnityEngine
             foreach (var part in n.Split('/'))
             {
                 var next = t.children.FirstOrDefault(c => c.gameObject.name == part && !c.destroyed);
-                if (next == null && t.gameObject.placeholder && t.gameObject.GetComponents<EventSystems.IDropHandler>().Length == 0)
+                if (next == null && t.gameObject.placeholder && !Placeholders.RuntimeNames.Contains(part)
+                    && t.gameObject.GetComponents<EventSystems.IDropHandler>().Length == 0)
                     next = Placeholders.Child(t.gameObject, part).transform;
                 if (next == null) return null;
                 t = next;
