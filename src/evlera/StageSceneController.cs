@@ -433,8 +433,8 @@ namespace evlera
 		}
 
 		/// <summary>
-		/// Counts held items whose ids are in the combine list; duplicates each count, so two of
-		/// one id can finish a two-id set.
+		/// Counts the distinct held ids that are in the combine list, so the set completes only when
+		/// every id is held.
 		/// </summary>
 		void combineItems()
 		{
@@ -447,6 +447,7 @@ namespace evlera
 			}
 
 			int remainCombineItemNum = stagePrefabController.combineItemIds.Count;
+			List<int> countedItemIds = new List<int>();
 
 			foreach (GameObject itemObject in UserItems)
 			{
@@ -455,8 +456,9 @@ namespace evlera
 					continue;
 				}
 				int itemId = itemObject.GetComponent<ItemPrefabController>().itemId;
-				if (stagePrefabController.combineItemIds.IndexOf(itemId) != -1)
+				if (stagePrefabController.combineItemIds.IndexOf(itemId) != -1 && countedItemIds.IndexOf(itemId) == -1)
 				{
+					countedItemIds.Add(itemId);
 					remainCombineItemNum--;
 				}
 			}

@@ -342,16 +342,17 @@ namespace Game.Tests
         // ---- rules ----
 
         [Theory]
-        [InlineData(5, 5, true)]
+        [InlineData(5, 5, false)]
         [InlineData(5, 0, false)]
-        public void CombineCountsDuplicates(int first, int second, bool combined)
+        [InlineData(6, 5, true)]
+        public void CombineNeedsEveryIdOnce(int first, int second, bool combined)
         {
             EnterStage(3);
             Run("set Stage03(Clone) StagePrefabController.combineItemIds 5,6");
             Get(first);
             if (second != 0) Get(second);
             EngineHost.RunUntilIdle();
-            Assert.Equal(combined ? 0 : 1, Bar().Length);
+            Assert.Equal(combined, Bar().Length == 0);
         }
 
         [Theory]
