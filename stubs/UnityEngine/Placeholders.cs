@@ -14,6 +14,8 @@ namespace UnityEngine
     internal static class Placeholders
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        /// <summary>Names the game gives objects at run time; cleared by EngineHost.Reset.</summary>
+        internal static readonly HashSet<string> RuntimeNames = new HashSet<string>();
         static int depth;
 
         internal static Type FindType(string name)
@@ -102,8 +104,9 @@ namespace UnityEngine
                 var found = t.gameObject.components.FirstOrDefault(x => type.IsInstanceOfType(x) && !x.destroyed);
                 if (found != null) return found;
             }
+            // A loaded scene's root controller or singleton: a root object named after its component.
             var controller = SceneManager.LoadedScenes().SelectMany(s => s.roots)
-                .Select(r => r.components.FirstOrDefault(x => type.IsInstanceOfType(x))).FirstOrDefault(x => x != null);
+                .Select(r => r.components.FirstOrDefault(x => type.IsInstanceOfType(x) && x.GetType().Name == r.name)).FirstOrDefault(x => x != null);
             if (controller != null) return controller;
             return Child(owner, name).AddComponent(type);
         }

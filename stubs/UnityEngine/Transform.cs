@@ -69,14 +69,18 @@ namespace UnityEngine
             else if (!isActive && wasActive) foreach (var g in Engine.Subtree(gameObject).ToList()) Engine.Deactivate(g);
         }
 
-        /// <summary>Finds a child by name or by a path "a/b"; a placeholder lacking it gets one.</summary>
+        /// <summary>
+        /// Finds a child by name or by a path "a/b"; a placeholder lacking it gets one, except a drop
+        /// target, whose children are what is dropped into it at run time.
+        /// </summary>
         public Transform Find(string n)
         {
             var t = this;
             foreach (var part in n.Split('/'))
             {
                 var next = t.children.FirstOrDefault(c => c.gameObject.name == part && !c.destroyed);
-                if (next == null && t.gameObject.placeholder) next = Placeholders.Child(t.gameObject, part).transform;
+                if (next == null && t.gameObject.placeholder && t.gameObject.GetComponents<EventSystems.IDropHandler>().Length == 0)
+                    next = Placeholders.Child(t.gameObject, part).transform;
                 if (next == null) return null;
                 t = next;
             }
