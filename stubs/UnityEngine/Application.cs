@@ -156,7 +156,23 @@ namespace UnityEngine
         }
 
         public void Call(string methodName, params object[] args) { Log(methodName, args); }
-        public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Result<T>(); }
+        public T Call<T>(string methodName, params object[] args)
+        {
+            Log(methodName, args);
+            if (methodName == "ReadTextFileFromAssets" && typeof(T) == typeof(string)) return (T)(object)ReadAsset((string)args[0]);
+            return Result<T>();
+        }
+
+        /// <summary>
+        /// The app's bridge reads a text file from the APK's assets, which Unity packs from
+        /// Assets/Plugins/Android/assets: the same folder here; null when the file is missing.
+        /// </summary>
+        static string ReadAsset(string fileName)
+        {
+            var path = Path.Combine(EngineHost.ProjectRoot, "Assets", "Plugins", "Android", "assets", fileName);
+            return File.Exists(path) ? File.ReadAllText(path) : null;
+        }
+
         public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Result<T>(); }
         public T Get<T>(string fieldName) { Log(fieldName, null); return Result<T>(); }

@@ -67,8 +67,12 @@ namespace UnityEngine
 
         internal static void Log(string line)
         {
-            Console.WriteLine(line);
-            EngineHost.Lines.Add(line);
+            // Debug.Log may be called from any thread, as in Unity.
+            lock (EngineHost.Lines)
+            {
+                Console.WriteLine(line);
+                EngineHost.Lines.Add(line);
+            }
         }
 
         internal static void LogException(Exception e)
