@@ -106,7 +106,7 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
             {
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(m => m.Name == name && !m.IsGenericMethod && m.GetParameters().Skip(argc).All(p => p.IsOptional) && m.GetParameters().Length >= argc)
+                    .Where(m => m.Name == name && !m.IsGenericMethod && m.GetParameters().Skip(argc).All(p => p.IsOptional || IsEventData(p)) && m.GetParameters().Length >= argc)
                     .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
                 if (found != null) break;
             }
@@ -123,12 +123,19 @@ namespace UnityEngine
             try
             {
                 var ps = m.GetParameters();
-                var args = ps.Select((p, i) => i == 0 && hasArg ? Convert(arg, p.ParameterType) : p.DefaultValue).ToArray();
+                var args = ps.Select((p, i) => i == 0 && hasArg ? Convert(arg, p.ParameterType)
+                    : IsEventData(p) ? new EventSystems.PointerEventData(EventSystems.EventSystem.current) : p.DefaultValue).ToArray();
                 var result = m.Invoke(c, args);
                 if (result is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
             }
             catch (Exception e) { LogException(e); }
             return true;
+        }
+
+        /// <summary>A pointer handler called by name gets a blank event, as a tap through the EventSystem would.</summary>
+        static bool IsEventData(ParameterInfo p)
+        {
+            return !p.IsOptional && typeof(EventSystems.BaseEventData).IsAssignableFrom(p.ParameterType) && p.ParameterType.IsAssignableFrom(typeof(EventSystems.PointerEventData));
         }
 
         internal static object Convert(object arg, Type to)

@@ -84,6 +84,11 @@ namespace UnityEngine
                     {
                         if ((GameObject)value == null) f.SetValue(c, Child(c.gameObject, f.Name));
                     }
+                    else if (ft == typeof(Transform) || ft == typeof(RectTransform))
+                    {
+                        // An ancestor's Transform would be the object's own: a prefab means a child.
+                        if ((Transform)value == null) f.SetValue(c, Child(c.gameObject, f.Name).transform);
+                    }
                     else if (typeof(Component).IsAssignableFrom(ft))
                     {
                         if ((Component)value == null && !ft.IsAbstract) f.SetValue(c, ComponentFor(c.gameObject, ft, f.Name));
