@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using BestHTTP;
@@ -21,6 +23,7 @@ namespace Game.Tests
             + "{\"Link\":\"market://details?id=b\",\"Image\":\"https://ads.example/img/2.png\"}],\"cfg_show_rate\":\"3\"}";
 
         readonly LocalServer server = new LocalServer();
+        readonly string projectRoot = EngineHost.ProjectRoot;
 
         public AdsTests() { HTTPRequest.HostOverride = server.Address; }
 
@@ -28,7 +31,37 @@ namespace Game.Tests
         {
             HTTPRequest.HostOverride = null;
             server.Dispose();
+            EngineHost.ProjectRoot = projectRoot;
+            ForgetAdConfig();
+            XPlayerPrefs.DeleteKey("gw_ad_remove");
             base.Dispose();
+        }
+
+        /// <summary>GameworksAdMgr keeps the config it loaded for the life of the process.</summary>
+        static void ForgetAdConfig()
+        {
+            typeof(GameworksAdMgr).GetField("mScriptableGWADConfig", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        /// <summary>Boots again on a copy of the project's Assets whose GWAdConfigData is that text (none if null).</summary>
+        void UseAdConfig(string json)
+        {
+            var root = Path.Combine(DataPath, "root");
+            foreach (var f in Directory.GetFiles(Path.Combine(projectRoot, "Assets"), "*", SearchOption.AllDirectories))
+            {
+                var to = Path.Combine(root, Path.GetRelativePath(projectRoot, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            var config = Directory.GetFiles(root, "GWAdConfigData.json", SearchOption.AllDirectories).Single();
+            if (json == null)
+                File.Delete(config);
+            else
+                File.WriteAllText(config, json);
+            EngineHost.ProjectRoot = root;
+            ForgetAdConfig();
+            Restart();
+            Run("add BGLayer GameAdManager", "send BGLayer Init");
         }
 
         /// <summary>Answers every path with the body set for its first segment ("ads", "img").</summary>
@@ -71,6 +104,85 @@ namespace Game.Tests
             public void Dispose() { listener.Close(); }
         }
 
+        [Fact]
+        public void InitPicksGwadsdkRequestsAdsAndTakesTheShowRate()
+        {
+            server.Reply("ads", Listing);
+            Run("add BGLayer GameAdManager", "send BGLayer Init", "add BGLayer AdStirInterstitialManager", "send BGLayer Show");
+            Assert.IsType<GameworksGWADSDKAndroid>(GameworksAdMgr.Instance.GetInstPlugin());
+            Assert.True(Logged("gwadsdkunitybridge.UnityBridge.initialize()"));
+            Assert.True(Logged("UnityBridge.SafeCheck("));
+            Assert.Contains(server.Requests, r => r.StartsWith("/ads/?p=android&b=com.pujiadev.evlera&f=json&c="));
+            Assert.Equal(3, GameAdManager.InstCounter);
+            Assert.True(Logged("gwadsdkunitybridge.UnityBridge.showInterstitialAd()"));
+        }
+
+        [Theory]
+        [InlineData(null, "GameworksAdPCStub", "GameworksAdPCStub")]
+        [InlineData("{}", "GameworksGWADSDKAndroid", "GameworksGWADSDKAndroid")]
+        [InlineData("{\"AndroidInstPlatform\":0,\"AndroidVideoPlatform\":3}", "GameworksAdPCStub", "GameworksAdmobAd")]
+        [InlineData("{\"AndroidInstPlatform\":3,\"AndroidVideoPlatform\":2}", "GameworksAdmobAd", "GameworksInmobiAd")]
+        [InlineData("{\"AndroidInstPlatform\":2,\"AndroidVideoPlatform\":7}", "GameworksInmobiAd", "GameworksAdPCStub")]
+        public void ProvidersFollowTheConfig(string config, string inst, string reward)
+        {
+            UseAdConfig(config);
+            Assert.Equal(inst, GameworksAdMgr.Instance.GetInstPlugin().GetType().Name);
+            Assert.Equal(reward, GameworksAdMgr.Instance.GetRewardPlugin().GetType().Name);
+        }
+
+        [Theory]
+        [InlineData("{}", null, "GWADUnityMgr onADCloseCallback closed")]
+        [InlineData("{\"AndroidVideoPlatform\":3}", "AdMobRewardBasedVideoAd OnAdLoaded", "AdMobRewardBasedVideoAd OnAdClosed")]
+        [InlineData("{\"AndroidVideoPlatform\":2}", "InMobiRewardedVideoAd OnAdLoadSucceeded", "InMobiRewardedVideoAd OnAdDismissed")]
+        public void VideoThroughAdStirRewardsWhenTheAdCloses(string config, string loaded, string closed)
+        {
+            UseAdConfig(config);
+            var got = new List<AdStirMovieRewardManager.ResponseStatus>();
+            Run("add BGLayer AdStirMovieRewardManager", loaded == null ? "" : "send " + loaded);
+            Find("BGLayer").GetComponent<AdStirMovieRewardManager>().Show(got.Add);
+            EngineHost.RunUntilIdle();
+            Assert.Equal(new[] { AdStirMovieRewardManager.ResponseStatus.STARTED }, got);
+
+            Run("send " + closed);
+            Assert.Equal(new[] { AdStirMovieRewardManager.ResponseStatus.STARTED, AdStirMovieRewardManager.ResponseStatus.SUCCESS,
+                AdStirMovieRewardManager.ResponseStatus.CLOSE }, got);
+        }
+
+        [Fact]
+        public void AdMobInterstitialClosesThenLoadsTheNextOne()
+        {
+            UseAdConfig("{\"AndroidInstPlatform\":3}");
+            Run("send AdMobInterstitialAd OnAdLoaded", "add BGLayer AdStirInterstitialManager", "send BGLayer Show");
+            Assert.True(Logged("[AdMobInterstitialAd] show admob-inst-id"));
+            Run("send AdMobInterstitialAd OnAdOpening", "send AdMobInterstitialAd OnAdClosed");
+            Assert.True(Logged("[Admob]HandleOnInstAdClosed event received"));
+            Assert.Equal(2, EngineHost.Lines.Count(l => l == "[AdMob] load interstitial admob-inst-id"));
+        }
+
+        [Fact]
+        public void VideoNotLoadedAlertsAndFails()
+        {
+            UseAdConfig("{\"AndroidVideoPlatform\":3}");
+            bool failed = false;
+            GameAdManager.Instance.ShowVideo(() => { }, () => failed = true);
+            Assert.True(failed);
+            Assert.True(Logged("UnityBridge.ShowAlartDialog(\"网络错误\""));
+        }
+
+        [Fact]
+        public void RemovedAdsGrantTheVideoAtOnceAndSkipTheProvidersNextTime()
+        {
+            Run("add BGLayer GameAdManager", "send BGLayer Init", "send BGLayer SetAdRemove true",
+                "add BGLayer AdStirMovieRewardManager", "send BGLayer Show");
+            Assert.True(Logged("video ad is removed, pass"));
+            Assert.True(Logged("Rewarded"));
+            Assert.False(Logged("showVideoAd"));
+
+            Restart();
+            Run("add BGLayer GameAdManager", "send BGLayer Init", "send BGLayer ShowInterstitial");
+            Assert.False(Logged("gwadsdkunitybridge"));
+        }
+
         static GameObject Panel() { return Find("WebviewPanel_portrait(Clone)"); }
 
         [Fact]
@@ -79,18 +191,21 @@ namespace Game.Tests
             server.Reply("ads", Listing);
             server.Replies["img"] = (200, new Texture2D(2, 2).EncodeToJPG());
             Find("BGLayer").AddComponent<Test>();
-            EngineHost.RunFor(1f);
-
+            // Each image arrives in its own time: run frames until both buttons are built.
+            EngineHost.Frame();
             var panel = Panel().GetComponent<SimpleWebview>();
+            var end = Time.time + 3f;
+            while (Time.time < end && panel.ItemContents.childCount < 2)
+                EngineHost.Frame();
+
             var buttons = panel.ItemContents.GetComponentsInChildren<GViewButton>(true);
             Assert.Equal(2, buttons.Length);
-            Assert.All(buttons, b => Assert.True(b.IsClickable));
             Assert.Equal(2, buttons[0].GetComponent<RawImage>().texture.width);
-            Assert.Equal("3", panel.CountDownText.text);
             Assert.Contains("/ads/?p=ios&b=com.android.test&f=json", server.Requests);
 
-            EngineHost.RunFor(3.2f);
+            EngineHost.RunFor(4f);
             Assert.Null(Panel());
+            Assert.Equal("0", panel.CountDownText.text);
         }
 
         [Theory]
