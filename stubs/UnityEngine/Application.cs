@@ -54,6 +54,7 @@ namespace UnityEngine
         {
             get
             {
+                if (EngineHost.Reachability.HasValue) return EngineHost.Reachability.Value;
                 bool up = NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up
                     && n.NetworkInterfaceType != NetworkInterfaceType.Loopback);
                 return up ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
@@ -156,7 +157,7 @@ namespace UnityEngine
         }
 
         public void Call(string methodName, params object[] args) { Log(methodName, args); }
-        public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Result<T>(); }
+        public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Answer<T>(methodName); }
         public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Result<T>(); }
         public T Get<T>(string fieldName) { Log(fieldName, null); return Result<T>(); }
@@ -164,6 +165,14 @@ namespace UnityEngine
         public void Set<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
         public void SetStatic<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
         public void Dispose() { }
+
+        /// <summary>The Java side's answer to a method, only when the player or a test gave one (EngineHost.AndroidAnswers).</summary>
+        T Answer<T>(string methodName)
+        {
+            object answer;
+            if (!EngineHost.AndroidAnswers.TryGetValue(methodName, out answer)) return Result<T>();
+            return (T)Convert.ChangeType(answer, typeof(T), CultureInfo.InvariantCulture);
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

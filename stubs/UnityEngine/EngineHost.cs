@@ -40,6 +40,7 @@ namespace UnityEngine
             Resources.Reset();
             Lines.Clear();
             Exceptions.Clear();
+            AndroidAnswers.Clear();
         }
 
         public static void Frame() { Engine.Frame(); }
@@ -111,5 +112,14 @@ namespace UnityEngine
             sb.AppendLine();
             foreach (var c in g.transform.children.ToList()) Print(sb, c.gameObject, indent + 1);
         }
+
+        /// <summary>
+        /// The Java side's return values by bridge method name (Call&lt;T&gt;), given only by the player's
+        /// answer command or a test; a method without one gives the type's default.
+        /// </summary>
+        public static readonly Dictionary<string, object> AndroidAnswers = new Dictionary<string, object>();
+
+        /// <summary>Application.internetReachability when set (a test simulating on- or offline), else the machine's.</summary>
+        public static NetworkReachability? Reachability;
     }
 }

@@ -336,7 +336,7 @@ namespace com.norriria.gameworks
         {
             isPurchasing = false;
             Debug.LogWarning("OnProcessPurchaseCallback" + callbackStr);
-            if (callbackStr.Contains(","))
+            if (callbackStr.Split(',').Length > 2)
             {
                 string[] splitItem = callbackStr.Split(',');
 

@@ -1,0 +1,131 @@
+using System.Linq;
+using com.norriria.gameworks;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Payments through PlayerStore (the player's store screen) and the Android bridge's callbacks.</summary>
+    public class PaymentTests : GameTest
+    {
+        public PaymentTests()
+        {
+            GameworkPaymentMgr.Instance.Init(null); // until WelletecRec does it at boot
+            Run("add BGLayer PlayerStore", "send BGLayer AddProduct gem", "send BGLayer AddProduct key,false");
+        }
+
+        public override void Dispose()
+        {
+            EngineHost.Reachability = null;
+            base.Dispose();
+        }
+
+        static int Count(string text) { return EngineHost.Lines.Count(l => l.Contains(text)); }
+
+        void Deliver(string callback, string arg) { Run("send GameworkPaymentAndroidMgr " + callback + " " + arg); }
+
+        [Theory]
+        [InlineData("gem", "9000", "[Store] paid gem,9000,o1")]
+        [InlineData("key", "9000", "[Store] paid key,9000,o1")]
+        [InlineData("gem", "6001", "[Store] failed gem,6001,o1")]
+        [InlineData("gem,x", "9000", "[Store] failed gem,x,9000,o1")]
+        public void PurchasePaysOnlyOnTheSuccessAnswer(string product, string code, string expected)
+        {
+            Run("answer GetNetworkAndIMEI true", "send BGLayer Buy " + product.Split(',')[0], "wait 1");
+            Assert.True(Logged("PurchaseItem(\"" + product.Split(',')[0]));
+            Assert.False(Logged("[Store] paid") || Logged("[Store] failed"));
+            Deliver("OnProcessPurchaseCallback", product + "," + code + ",o1");
+            Assert.True(Logged(expected));
+            Assert.Equal(1, Count("[Store] paid") + Count("[Store] failed"));
+        }
+
+        [Fact]
+        public void WithoutTheNetworkCheckNothingIsBoughtOrPaid()
+        {
+            Run("send BGLayer Buy gem", "wait 1");
+            Assert.True(Logged("[Store] failed Network Error"));
+            Assert.False(Logged("PurchaseItem"));
+            Deliver("OnProcessPurchaseCallback", "gem,9000,o1");
+            Assert.False(Logged("[Store] paid"));
+        }
+
+        [Theory]
+        [InlineData("gem")]
+        [InlineData("gem,9000")]
+        public void CallbackWithTooFewFieldsFails(string callback)
+        {
+            Run("answer GetNetworkAndIMEI true", "send BGLayer Buy gem", "wait 1");
+            Deliver("OnProcessPurchaseCallback", callback);
+            Assert.True(Logged("[Store] failed " + callback));
+        }
+
+        [Fact]
+        public void UnknownProductFailsBeforeTheBridge()
+        {
+            Run("answer GetNetworkAndIMEI true", "send BGLayer Buy ruby", "wait 1");
+            Assert.True(Logged("product_id: [ruby] not exist"));
+            GameworkPaymentMgr.Instance.BuyProduct(new GameStorePurchaserOptions { product = "ruby", failDelegate = m => Debug.Log("[Store] failed " + m.GetMsg()) });
+            Run("wait 1");
+            Assert.True(Logged("[Store] failed Item not avaliable."));
+            Assert.False(Logged("PurchaseItem"));
+        }
+
+        [Fact]
+        public void SecondPurchaseWhilePendingReachesNotTheBridge()
+        {
+            Run("answer GetNetworkAndIMEI true", "send BGLayer Buy gem", "wait 1", "send BGLayer Buy key", "wait 1");
+            Assert.Equal(1, Count("PurchaseItem("));
+            Deliver("OnProcessPurchaseCallback", "gem,9000,o1");
+            Assert.Equal(0, Count("[Store] paid"));
+            Run("send BGLayer Buy key", "wait 1");
+            Assert.Equal(2, Count("PurchaseItem("));
+        }
+
+        [Fact]
+        public void RestoreGivesTheKeysThatAreTrue()
+        {
+            EngineHost.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Run("send BGLayer Restore");
+            Assert.True(Logged("RestorePurchase()"));
+            Deliver("OnRestoreCallback", "{\"key\":\"true\",\"gem\":\"false\",\"old\":\"true\"}");
+            Assert.True(Logged("[Store] restored key,old"));
+            Assert.True(Logged("SaveInventory()"));
+        }
+
+        [Fact]
+        public void PriceTableFillsPricesWithCurrencyTags()
+        {
+            Run("send BGLayer Prices");
+            Assert.True(Logged("GetPriceTable()"));
+            Deliver("OnPriceGetCallback", "{\"gem\":{\"ProductID\":\"gem\",\"Price\":\"6.00\",\"CurrencyType\":\"jpy\"},\"key\":{\"ProductID\":\"key\",\"Price\":\"0.99\",\"CurrencyType\":\"USD\"}}");
+            Assert.True(Logged("[Store] prices gem=￥6.00 key=$0.99"));
+        }
+
+        [Fact]
+        public void PurchaseRecordsGoOnTheBus()
+        {
+            Deliver("OnPriceGetCallback", "{\"gem\":{\"ProductID\":\"gem\",\"Price\":\"6.00\",\"CurrencyType\":\"JPY\"}}");
+            Deliver("OnRequestPurchaseCallback", "o1,gem,5.00,alipay");
+            Assert.True(Logged("[Store] RECORD_PURCHASE_REQUEST o1,gem,6,JPY,alipay"));
+            Run("answer GetNetworkAndIMEI true", "send BGLayer Buy gem", "wait 1");
+            Deliver("OnProcessPurchaseCallback", "gem,9000,o1");
+            Assert.True(Logged("[Store] RECORD_PURCHASE_PURCHASE_SUCCESS o1,gem"));
+            Deliver("OnProcessPurchaseCallback", "key,9000,o2");
+            Assert.False(Logged("RECORD_PURCHASE_PURCHASE_SUCCESS o2"));
+        }
+
+        [Fact]
+        public void PCStubPaysOnlyThroughItsDialog()
+        {
+            Run("send BGLayer BuyOnPC gem");
+            Assert.False(Logged("[Store] paid"));
+            Run("send DialogPanel/ButtonOK OnPointerClick");
+            Assert.True(Logged("[Store] paid"));
+            Assert.Null(Find("DialogPanel"));
+            Run("send BGLayer BuyOnPC key", "send DialogPanel/ButtonCancel OnPointerClick");
+            Assert.True(Logged("[Store] failed"));
+            Run("send BGLayer BuyOnPC ruby");
+            Assert.Equal(2, Count("[Store] failed"));
+        }
+    }
+}
