@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using com.norriria.gameworks;
 using UnityEngine;
@@ -7,29 +6,11 @@ namespace Player
 {
     /// <summary>
     /// Stands in for a game's store screen, which this game has not: placed with `add`, it adds
-    /// products, buys and restores through GameworkPaymentMgr (or the PC stub) and logs each
-    /// callback and each purchase record sent on the event bus. It pays nothing itself.
+    /// products, buys, restores and asks prices through GameworkPaymentMgr (or the PC stub) and
+    /// logs each callback. It pays nothing itself.
     /// </summary>
     public class PlayerStore : MonoBehaviour
     {
-        static readonly TGlobalEvents[] Records = { TGlobalEvents.RECORD_PURCHASE_REQUEST, TGlobalEvents.RECORD_PURCHASE_PURCHASE_SUCCESS,
-            TGlobalEvents.RECORD_PURCHASE_PURCHASE_FAIL, TGlobalEvents.RECORD_PURCHASE_PURCHASE_SUCCESSONLY };
-
-        void OnEnable()
-        {
-            foreach (var e in Records) Singleton<GameEventMgr>.Instance.Subscribe(e, OnRecord, TEventLayer.LayerEnum.GAMEWORKS_INTERNAL);
-        }
-
-        void OnDisable()
-        {
-            foreach (var e in Records) Singleton<GameEventMgr>.Instance.Unsubscribe(e, OnRecord, TEventLayer.LayerEnum.GAMEWORKS_INTERNAL);
-        }
-
-        void OnRecord(int key, params object[] args)
-        {
-            Debug.Log("[Store] " + (TGlobalEvents)key + " " + string.Join(",", args));
-        }
-
         /// <summary>"id" or "id,consumable" (consumable unless false).</summary>
         public void AddProduct(string spec)
         {

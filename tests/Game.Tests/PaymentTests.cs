@@ -10,7 +10,7 @@ namespace Game.Tests
     {
         public PaymentTests()
         {
-            GameworkPaymentMgr.Instance.Init(null); // until WelletecRec does it at boot
+            GameworksSystem.InitAllSystem(); GameworkPaymentMgr.Instance.Init(null); // until WelletecRec does it at boot
             Run("add BGLayer PlayerStore", "send BGLayer AddProduct gem", "send BGLayer AddProduct key,false");
         }
 
@@ -106,12 +106,12 @@ namespace Game.Tests
         {
             Deliver("OnPriceGetCallback", "{\"gem\":{\"ProductID\":\"gem\",\"Price\":\"6.00\",\"CurrencyType\":\"JPY\"}}");
             Deliver("OnRequestPurchaseCallback", "o1,gem,5.00,alipay");
-            Assert.True(Logged("[Store] RECORD_PURCHASE_REQUEST o1,gem,6,JPY,alipay"));
+            Assert.True(Logged("[TapDB] onChargeRequest(o1, gem, 600, JPY, 1, alipay)"));
             Run("answer GetNetworkAndIMEI true", "send BGLayer Buy gem", "wait 1");
             Deliver("OnProcessPurchaseCallback", "gem,9000,o1");
-            Assert.True(Logged("[Store] RECORD_PURCHASE_PURCHASE_SUCCESS o1,gem"));
+            Assert.True(Logged("[TapDB] onChargeSuccess(o1)"));
             Deliver("OnProcessPurchaseCallback", "key,9000,o2");
-            Assert.False(Logged("RECORD_PURCHASE_PURCHASE_SUCCESS o2"));
+            Assert.False(Logged("onChargeSuccess(o2)"));
         }
 
         [Fact]
