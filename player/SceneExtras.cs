@@ -19,6 +19,7 @@ namespace Player
                     var noTouch = Root(scene, "NoTouchCollider");
                     noTouch.AddComponent<Image>();
                     noTouch.AddComponent<NoTouchColliderManager>();
+                    Root(scene, "WelletecRec").AddComponent<WelletecRec>();
                     break;
                 case "Top":
                     scene.GetRootGameObjects()[0].transform.Find("stageNumberGameObject").gameObject.tag = "StageSelectPrefab";

@@ -60,8 +60,7 @@ namespace Game.Tests
                 File.WriteAllText(config, json);
             EngineHost.ProjectRoot = root;
             ForgetAdConfig();
-            Restart();
-            Run("add BGLayer GameAdManager", "send BGLayer Init");
+            Restart(); // WelletecRec runs GameAdManager.Init
         }
 
         /// <summary>Answers every path with the body set for its first segment ("ads", "img").</summary>
@@ -172,7 +171,7 @@ namespace Game.Tests
         [Fact]
         public void RemovedAdsGrantTheVideoAtOnceAndSkipTheProvidersNextTime()
         {
-            Run("add BGLayer GameAdManager", "send BGLayer Init", "send BGLayer SetAdRemove true",
+            Run("send GameAdManager SetAdRemove true",
                 "add BGLayer AdStirMovieRewardManager", "send BGLayer Show");
             Assert.True(Logged("video ad is removed, pass"));
             Assert.True(Logged("Rewarded"));

@@ -21,6 +21,7 @@ namespace Game.Tests
         {
             Singleton<GameEventMgr>.Instance.Subscribe(TGlobalEvents.APP_ISFOCUS, OnFocus, TEventLayer.LayerEnum.KERNEL_EVT);
             Singleton<GameEventMgr>.Instance.Subscribe(TGlobalEvents.APP_ISBACKGROUND, OnBackground, TEventLayer.LayerEnum.KERNEL_EVT);
+            lock (EngineHost.Lines) EngineHost.Lines.Clear(); // the start-up's own save is not the one awaited
         }
 
         public override void Dispose()
@@ -53,7 +54,6 @@ namespace Game.Tests
         [Fact]
         public void AppStateRunsBoundActionsWhenTheAppLeavesAndReturns()
         {
-            Run("add BGLayer GWAppState");
             int background = 0, focused = 0;
             GWAppState.Instance.BindEvent_OnGameInBackgroud(() => background++, "test");
             GWAppState.Instance.BindEvent_OnGameIsFocused(() => focused++, "test");
@@ -71,7 +71,6 @@ namespace Game.Tests
         [InlineData("pause true,pause false,focus true", 0, 0)]
         public void FocusAfterPauseSendsExactlyOneEvent(string commands, int focus, int background)
         {
-            Run("add BGLayer GWAppState");
             Run(commands.Split(','));
             Assert.Equal(focus, focusEvents);
             Assert.Equal(background, backgroundEvents);
@@ -80,7 +79,6 @@ namespace Game.Tests
         [Fact]
         public void UnbindingByNameDropsBothActionsOfThatNameOnly()
         {
-            Run("add BGLayer GWAppState");
             string ran = "";
             var state = GWAppState.Instance;
             state.BindEvent_OnGameInBackgroud(() => ran += "a", "a");
@@ -155,8 +153,7 @@ namespace Game.Tests
         public void TrackerStartsFromTheAssetConfigAndRecordsPurchases()
         {
             TapDB.Calls.Clear();
-            GameworksSystem.InitAllSystem();
-            Run("wait 0.1");
+            Restart(); // WelletecRec runs GameworksSystem.InitAllSystem
             Assert.Equal(new[] { "onStart(evlera-tapdb-appid, googleplay, null, True)",
                 "setUser(android, TGTTypeRegistered, TGTSexMale, 0, android)", "setServer(googleplay)" }, TapDB.Calls);
             Assert.Equal("googleplay", GameworksTrackerMgr.Instance.GetChannelID());

@@ -21,6 +21,7 @@ namespace Game.Tests
             EngineHost.PersistentDataPath = DataPath;
             BGLayer.adCount = 0;
             BGLayer.stageId = 0;
+            BestHTTP.HTTPRequest.HostOverride = "http://127.0.0.1:1"; // the start-up's requests stay on this machine and fail at once
             GamePlayer.Boot();
         }
 

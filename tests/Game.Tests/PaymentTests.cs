@@ -5,12 +5,14 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Payments through PlayerStore (the player's store screen) and the Android bridge's callbacks.</summary>
+    /// <summary>
+    /// The framework start-up (WelletecRec in Bootstrap), and payments through PlayerStore (the
+    /// player's store screen) and the Android bridge's callbacks.
+    /// </summary>
     public class PaymentTests : GameTest
     {
         public PaymentTests()
         {
-            GameworksSystem.InitAllSystem(); GameworkPaymentMgr.Instance.Init(null); // until WelletecRec does it at boot
             Run("add BGLayer PlayerStore", "send BGLayer AddProduct gem", "send BGLayer AddProduct key,false");
         }
 
@@ -23,6 +25,34 @@ namespace Game.Tests
         static int Count(string text) { return EngineHost.Lines.Count(l => l.Contains(text)); }
 
         void Deliver(string callback, string arg) { Run("send GameworkPaymentAndroidMgr " + callback + " " + arg); }
+
+        [Fact]
+        public void StartUpRunsOnceAndASecondCopyDestroysItself()
+        {
+            Assert.True(Logged("[TapDB] onStart(") && Logged("UnityBridge.SetEnvironment()") && Logged("gwadsdkunitybridge.UnityBridge.initialize()"));
+            new GameObject("Copy");
+            Run("add Copy WelletecRec");
+            Assert.Null(Find("Copy"));
+            Assert.NotNull(Find("WelletecRec"));
+            Assert.Equal(1, Count("UnityBridge.SetEnvironment()"));
+        }
+
+        [Theory]
+        [InlineData(true, 3, false, 4)]
+        [InlineData(true, 4, true, 5)]
+        [InlineData(true, 6, true, 7)]
+        [InlineData(true, 7, false, 8)]
+        [InlineData(true, 100, false, 100)]
+        [InlineData(false, 4, false, 4)]
+        public void LaunchCounterPromptsRatingOnLaunchesFiveToSevenAndCaps(bool online, int before, bool prompt, int after)
+        {
+            EngineHost.Reachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            XPlayerPrefs.SetInt("APPSTART_TIMES", before);
+            Restart();
+            Assert.Equal(prompt, Logged("Show RateApp"));
+            Assert.Equal(online, Logged("ReadTextFileFromAssets(\"welletec_game_ad.json\")"));
+            Assert.Equal(after, XPlayerPrefs.GetInt("APPSTART_TIMES", 0));
+        }
 
         [Theory]
         [InlineData("gem", "9000", "[Store] paid gem,9000,o1")]
