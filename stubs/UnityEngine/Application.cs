@@ -54,6 +54,7 @@ namespace UnityEngine
         {
             get
             {
+                if (EngineHost.Reachability.HasValue) return EngineHost.Reachability.Value;
                 bool up = NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up
                     && n.NetworkInterfaceType != NetworkInterfaceType.Loopback);
                 return up ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
@@ -163,7 +164,7 @@ namespace UnityEngine
         {
             Log(methodName, args);
             if (methodName == "ReadTextFileFromAssets" && typeof(T) == typeof(string)) return (T)(object)ReadAsset((string)args[0]);
-            return Result<T>();
+            return Answer<T>(methodName);
         }
 
         /// <summary>
@@ -183,6 +184,14 @@ namespace UnityEngine
         public void Set<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
         public void SetStatic<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
         public void Dispose() { }
+
+        /// <summary>The Java side's answer to a method, only when the player or a test gave one (EngineHost.AndroidAnswers).</summary>
+        T Answer<T>(string methodName)
+        {
+            object answer;
+            if (!EngineHost.AndroidAnswers.TryGetValue(methodName, out answer)) return Result<T>();
+            return (T)Convert.ChangeType(answer, typeof(T), CultureInfo.InvariantCulture);
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
