@@ -119,7 +119,8 @@ namespace UnityEngine.SceneManagement
 
         internal static void Reset()
         {
-            foreach (var s in LoadedScenes()) foreach (var root in s.roots) Engine.Forget(root);
+            // As when the player closes: every object gets OnDisable and OnDestroy.
+            foreach (var s in LoadedScenes().ToList()) foreach (var root in s.roots.ToList()) Engine.DestroyNow(root);
             scenes.Clear();
             queue.Clear();
             dontDestroy = null;

@@ -153,8 +153,8 @@ namespace Game.Tests
         public void TrackerStartsFromTheAssetConfigAndRecordsPurchases()
         {
             TapDB.Calls.Clear();
-            Restart(); // WelletecRec runs GameworksSystem.InitAllSystem
-            Assert.Equal(new[] { "onStart(evlera-tapdb-appid, googleplay, null, True)",
+            Restart(); // the old session's tracker stops; WelletecRec runs GameworksSystem.InitAllSystem
+            Assert.Equal(new[] { "onStop()", "onStart(evlera-tapdb-appid, googleplay, null, True)",
                 "setUser(android, TGTTypeRegistered, TGTSexMale, 0, android)", "setServer(googleplay)" }, TapDB.Calls);
             Assert.Equal("googleplay", GameworksTrackerMgr.Instance.GetChannelID());
 

@@ -37,6 +37,15 @@ namespace Game.Tests
             Assert.Equal(1, Count("UnityBridge.SetEnvironment()"));
         }
 
+        [Fact]
+        public void StartUpNoticesTheSecondRefocusOnce()
+        {
+            Run("pause true", "focus true");
+            Assert.Equal(0, Count("OnGameRefocused"));
+            Run("pause true", "focus true", "pause true", "focus true");
+            Assert.Equal(1, Count("OnGameRefocused"));
+        }
+
         [Theory]
         [InlineData(true, 3, false, 4)]
         [InlineData(true, 4, true, 5)]
