@@ -153,8 +153,7 @@ namespace UnityEngine
             if (original is ScriptableObject so) return CloneAsset(so);
             var srcRoot = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
-            var dst = Copy(srcRoot, map);
-            dst.name = srcRoot.name + "(Clone)";
+            var dst = Copy(srcRoot, map, srcRoot.name + "(Clone)");
             foreach (var pair in map.ToList())
                 if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)pair.Value, map);
             if (parent != null) dst.transform.SetParent(parent, worldPositionStays);
@@ -167,9 +166,9 @@ namespace UnityEngine
             return map[original];
         }
 
-        static GameObject Copy(GameObject src, Dictionary<Object, Object> map)
+        static GameObject Copy(GameObject src, Dictionary<Object, Object> map, string name = null)
         {
-            var dst = new GameObject(src.name, (SceneData)null) { placeholder = src.placeholder, tag = src.tag, active = src.active };
+            var dst = new GameObject(name ?? src.name, (SceneData)null) { placeholder = src.placeholder, tag = src.tag, active = src.active };
             map[src] = dst;
             Transform st = src.transform, dt = dst.transform;
             map[st] = dt;
