@@ -93,6 +93,7 @@ namespace evlera
         {
             BGLayer.adCount++;
             MonoSingleton<DataManager>.Instance.SaveData<int>("StageId", stageId);
+            BGLayer.stageId = stageId;
             Debug.Log("下一关" + stageId);
             // Stage01From records how stage 1 was entered: StageSelect here, Method from the
             // tutorial button.

@@ -120,6 +120,15 @@ namespace Game.Tests
             Assert.Equal(new Vector3(1, 2, 3), model.GetVector3("v", Vector3.zero));
         }
 
+        [Fact]
+        public void ASaveThatHasBegunKeepsTheProcessAliveUntilWritten()
+        {
+            bool? background = null;
+            new XPlayerPrefsSaveModel().Save(DataPath, "x.sav", () => background = Thread.CurrentThread.IsBackground);
+            for (int i = 0; i < 500 && background == null; i++) Thread.Sleep(10);
+            Assert.False(background);
+        }
+
         [Theory]
         [InlineData(0)]    // header
         [InlineData(9)]    // checksum

@@ -335,6 +335,9 @@ namespace Game.Tests
             Assert.Equal(1, Count("ShowVideo("));
             Assert.Equal(0, BGLayer.adCount);
             Assert.True(Logged("HideBanner()"));
+            Run("send StageSceneController OnClickOtherStage", "send TopSceneController OnClickStageSelect 3",
+                "send StageSceneController OnClickRetry");
+            Assert.Equal(1, Count("HideBanner()")); // stage 3, chosen after 12, keeps its banner on retry
             Run("send StageSceneController ShowGameOverDialog");
             Assert.True(On("gameOverDialog") && Logged("ShowInterstitial()"));
         }

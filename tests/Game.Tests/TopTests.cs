@@ -53,8 +53,9 @@ namespace Game.Tests
             Run("send stageNumberGameObject(Clone)[11] OnClickSecondSelect");
             Assert.Equal(12, Saved<int>("StageId"));
             Assert.Equal(1, BGLayer.adCount);
-            Assert.True(Logged("UnityPlayerActivity.HideBanner()"));
             Assert.True(SceneManager.GetSceneByName("Stage").isLoaded);
+            Run("send StageSceneController OnClickRetry");
+            Assert.Equal(2, EngineHost.Lines.Count(l => l.Contains("UnityPlayerActivity.HideBanner()")));
         }
 
         [Fact]

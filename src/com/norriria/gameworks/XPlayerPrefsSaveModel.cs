@@ -384,9 +384,8 @@ namespace com.norriria.gameworks
                         onComplete.Invoke();
                     });
                 });
-                // Background threads do not keep the process alive, so a save started at quit may
-                // not finish.
-                subThread.IsBackground = true;
+                // A foreground thread keeps the process alive, so a save started at quit finishes.
+                subThread.IsBackground = false;
                 subThread.Start();
 
             }
