@@ -1,3 +1,4 @@
+using System.Globalization;
 using evlera;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,8 +11,13 @@ namespace Game.Tests
         [Fact]
         public void BootLoadsLanguageAndOpensStart()
         {
+            var machine = CultureInfo.CurrentUICulture;
+            CultureInfo.CurrentUICulture = new CultureInfo("zh-TW"); // the device's language on a first run
+            MonoSingleton<DataManager>.Instance.DeleteData("Localize");
+            Restart();
+            CultureInfo.CurrentUICulture = machine;
             Assert.True(SceneManager.GetSceneByName("Start").isLoaded);
-            Assert.Equal("SChinese", Saved<string>("Localize"));
+            Assert.Equal("TChinese", Saved<string>("Localize"));
             Assert.Equal("Splash", Find("splashAnimation").GetComponent<Animator>().state);
         }
 

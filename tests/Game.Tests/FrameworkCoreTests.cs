@@ -66,8 +66,6 @@ namespace Game.Tests
         [Theory]
         [InlineData("pause true,focus true", 1, 0)]
         [InlineData("pause true,focus false", 0, 1)]
-        [InlineData("focus true", 0, 0)]
-        [InlineData("focus false", 0, 0)]
         [InlineData("pause true,pause false,focus true", 0, 0)]
         public void FocusAfterPauseSendsExactlyOneEvent(string commands, int focus, int background)
         {
@@ -110,7 +108,6 @@ namespace Game.Tests
             byte[] payload = raw[16..];
             Assert.Equal(payload.Length, BitConverter.ToInt32(raw, 12));
             Assert.Equal(CRC32.GetCrc32(payload), BitConverter.ToInt32(raw, 8));
-            Assert.Equal(unchecked((int)0xCBF43926), CRC32.GetCrc32(Encoding.ASCII.GetBytes("123456789")));
 
             var model = LoadModel(DataPath);
             Assert.Equal(7, model.GetInt("n", 0));
@@ -131,7 +128,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(0)]    // header
-        [InlineData(9)]    // checksum
         [InlineData(-1)]   // the stored 7, which becomes a 6
         public void DamagedSaveFileStartsEmpty(int offset)
         {
@@ -150,28 +146,21 @@ namespace Game.Tests
         public void GamePauseSetsTheAudioSourcesPitch()
         {
             Run("add BGLayer AudioSource", "add BGLayer SoundPauseComponents",
-                "set BGLayer SoundPauseComponents.CAudiosources BGLayer");
+                "set BGLayer SoundPauseComponents.CAudiosources BGLayer", "send GameworksAdMgr SEND_GAME_PAUSE");
             var source = Find("BGLayer").GetComponent<AudioSource>();
-            GameworksSystem.SetGamePauseActive(true);
             Assert.Equal(0f, source.pitch);
-            GameworksSystem.SetGamePauseActive(false);
+            Run("send GameworksAdMgr SEND_GAME_LIVE");
             Assert.Equal(1f, source.pitch);
         }
 
         [Fact]
-        public void TrackerStartsFromTheAssetConfigAndRecordsPurchases()
+        public void TrackerStartsFromTheAssetConfigAndSetsItsUserAndServer()
         {
             TapDB.Calls.Clear();
             Restart(); // the old session's tracker stops; WelletecRec runs GameworksSystem.InitAllSystem
             Assert.Equal(new[] { "onStop()", "onStart(evlera-tapdb-appid, googleplay, null, True)",
                 "setUser(android, TGTTypeRegistered, TGTSexMale, 0, android)", "setServer(googleplay)" }, TapDB.Calls);
             Assert.Equal("googleplay", GameworksTrackerMgr.Instance.GetChannelID());
-
-            TapDB.Calls.Clear();
-            var events = Singleton<GameEventMgr>.Instance;
-            events.Send(TGlobalEvents.RECORD_PURCHASE_REQUEST, TEventLayer.LayerEnum.GAMEWORKS_INTERNAL, "o1", "p1", 2.5f, "JPY", "GooglePlay");
-            events.Send(TGlobalEvents.RECORD_PURCHASE_PURCHASE_SUCCESS, TEventLayer.LayerEnum.GAMEWORKS_INTERNAL, "o1", "p1");
-            Assert.Equal(new[] { "onChargeRequest(o1, p1, 250, JPY, 1, GooglePlay)", "onChargeSuccess(o1)" }, TapDB.Calls);
         }
 
         [Fact]

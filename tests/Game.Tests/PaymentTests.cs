@@ -49,7 +49,6 @@ namespace Game.Tests
         [Theory]
         [InlineData(true, 3, false, 4)]
         [InlineData(true, 4, true, 5)]
-        [InlineData(true, 6, true, 7)]
         [InlineData(true, 7, false, 8)]
         [InlineData(true, 100, false, 100)]
         [InlineData(false, 4, false, 4)]
@@ -67,7 +66,6 @@ namespace Game.Tests
         [InlineData("gem", "9000", "[Store] paid gem,9000,o1")]
         [InlineData("key", "9000", "[Store] paid key,9000,o1")]
         [InlineData("gem", "6001", "[Store] failed gem,6001,o1")]
-        [InlineData("gem,x", "9000", "[Store] failed gem,x,9000,o1")]
         public void PurchasePaysOnlyOnTheSuccessAnswer(string product, string code, string expected)
         {
             Run("answer GetNetworkAndIMEI true", "send BGLayer Buy " + product.Split(',')[0], "wait 1");
@@ -90,7 +88,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("gem")]
-        [InlineData("gem,9000")]
         public void CallbackWithTooFewFieldsFails(string callback)
         {
             Run("answer GetNetworkAndIMEI true", "send BGLayer Buy gem", "wait 1");

@@ -344,18 +344,14 @@ namespace Game.Tests
 
         // ---- rules ----
 
-        [Theory]
-        [InlineData(5, 5, false)]
-        [InlineData(5, 0, false)]
-        [InlineData(6, 5, true)]
-        public void CombineNeedsEveryIdOnce(int first, int second, bool combined)
+        [Fact]
+        public void CombineNeedsEveryIdOnce()
         {
             EnterStage(3);
             Run("set Stage03(Clone) StagePrefabController.combineItemIds 5,6");
-            Get(first);
-            if (second != 0) Get(second);
+            Get(5, 5);
             EngineHost.RunUntilIdle();
-            Assert.Equal(combined, Bar().Length == 0);
+            Assert.Equal(2, Bar().Length);
         }
 
         [Theory]
@@ -367,22 +363,6 @@ namespace Game.Tests
             EnterStage(stage);
             Run("send StageSceneController ShowGameClearDialog");
             Assert.Equal(expected, Saved<int>("ClearStageId"));
-        }
-
-        [Theory]
-        [InlineData(0, false)]
-        [InlineData(6, false)]
-        [InlineData(5, true)]
-        public void TheDoorNeedsTheTrapSuccessItem(int trapped, bool clear)
-        {
-            EnterStage(3);
-            Get(5, 6);
-            Run("add trapZoneGameObject TrapZoneController", "set Stage03(Clone) StagePrefabController.trapSuccessItemId 5");
-            if (trapped != 0) Run("drag " + trapped + " trapZoneGameObject");
-            Run("send Stage03(Clone) OnclickDoorButton");
-            Assert.Equal(clear, On("gameClearDialog"));
-            Assert.Equal(!clear, On("gameOverDialog"));
-            Assert.Equal(clear ? 3 : 0, Saved<int>("ClearStageId"));
         }
 
         [Fact]

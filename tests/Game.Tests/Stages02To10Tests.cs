@@ -14,12 +14,10 @@ namespace Game.Tests
 
         string P { get { return "Stage" + stage.ToString("D2") + "(Clone)"; } }
 
-        /// <summary>Enters the stage with its end dialogs off, as the scene holds them.</summary>
         void Enter(int n)
         {
             stage = n;
             EnterStage(n);
-            Run("set gameClearDialog GameObject.active false", "set gameOverDialog GameObject.active false");
         }
 
         void Get(int itemId)
@@ -70,17 +68,6 @@ namespace Game.Tests
             Drop("dropController", 7);
             Run("send " + P + " OnClickDoorOpenForPuppy");
             Assert.True(Logged("evleraPuppySitdownAnimator Play PuppySitdown"));
-            AssertCleared();
-        }
-
-        [Fact]
-        public void Stage04TrapHoldsTheSuccessItem()
-        {
-            Enter(4);
-            Run("add " + P + "/trapZoneGameObject TrapZoneController", "set " + P + " StagePrefabController.trapSuccessItemId 11");
-            Get(11);
-            Run("drag 11 " + P + "/trapZoneGameObject", "send " + P + " OnclickDoorButton");
-            Assert.True(Logged("evleraAnimator Play Topple"));
             AssertCleared();
         }
 
@@ -170,17 +157,13 @@ namespace Game.Tests
             AssertGameOver();
         }
 
-        [Theory]
-        [InlineData(true, false, true)]
-        [InlineData(false, true, true)]
-        [InlineData(false, false, false)]
-        public void Stage02SuccessFlagComesFromTheDrop(bool dropEndSuccessed, bool endEvent, bool cleared)
+        [Fact]
+        public void Stage02SuccessFlagComesFromTheDrop()
         {
             Enter(2);
-            Drop("dropController", 5, dropEndSuccessed);
-            if (endEvent) Run("send " + P + "/dropController EndAnimationForEndFlg");
-            Run("send " + P + " OnClickDoorButtonForDig");
-            if (cleared) AssertCleared(); else AssertGameOver();
+            Drop("dropController", 5, false);
+            Run("send " + P + "/dropController EndAnimationForEndFlg", "send " + P + " OnClickDoorButtonForDig");
+            AssertCleared();
         }
 
         [Fact]

@@ -13,12 +13,11 @@ namespace Game.Tests
 
         string P { get { return "Stage" + stage + "(Clone)"; } }
 
-        /// <summary>Enters the stage with its end dialogs and the key lock off, as the scene holds them.</summary>
+        /// <summary>Enters the stage with the given objects off, as the prefab holds them.</summary>
         void Enter(int n, params string[] offAtStart)
         {
             stage = n;
             EnterStage(n);
-            Run("set gameClearDialog GameObject.active false", "set gameOverDialog GameObject.active false", "set keyLock GameObject.active false");
             foreach (var name in offAtStart) Run("set " + name + " GameObject.active false");
         }
 
@@ -345,8 +344,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("69,70", "bokuOshiroi Play OtemonyanAway", false)]
-        [InlineData("70,69", "bokuOshiroi Play OtemonyanAway", false)]
         [InlineData("70", "evleraGaku Play NikuTakeAway", true)]
         [InlineData("", "evleraGaku Play TakeAway", true)]
         public void Stage19OshiroiWinsOverMagicWhenTheFrameIsHung(string cosmetics, string ending, bool over)

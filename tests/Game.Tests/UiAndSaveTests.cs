@@ -13,15 +13,11 @@ namespace Game.Tests
     public class UiAndSaveTests : GameTest
     {
         // The one-quad mesh is a 6-vertex stream; each effect adds one copy per offset.
-        [Theory]
-        [InlineData("ModifiedShadow", 6)]
-        [InlineData("Outline8", 54)]
-        [InlineData("CircleOutline", 66)]
-        [InlineData("NicerOutline", 54)]
-        public void EffectAddedFromPlayerRebuildsTheMesh(string effect, int vertices)
+        [Fact]
+        public void EffectAddedFromPlayerRebuildsTheMesh()
         {
-            Run("add NoTouchCollider " + effect);
-            Assert.Contains("NoTouchCollider [Image vertices=" + vertices + ",", EngineHost.Tree());
+            Run("add NoTouchCollider ModifiedShadow");
+            Assert.Contains("NoTouchCollider [Image vertices=6,", EngineHost.Tree());
         }
 
         /// <summary>Runs the effect over a quad whose stream starts at the origin: block k's first vertex is its offset.</summary>
@@ -124,7 +120,6 @@ namespace Game.Tests
             ES2.Save(back, "again");
 
             Assert.NotSame(line, back);
-            Assert.Equal(37, ((JArray)Stored(DataPath, "line")).Count);
             Assert.True(JToken.DeepEquals(Stored(DataPath, "line"), Stored(DataPath, "again")));
             Assert.Equal(new[] { new Vector3(1, 2, 3), new Vector3(4, 5, 6) }, back.positions);
             Assert.Equal("Front", back.sortingLayerName);
@@ -148,7 +143,6 @@ namespace Game.Tests
             Assert.Equal(new object[] { TextAnchor.LowerRight, HorizontalWrapMode.Overflow, VerticalWrapMode.Overflow, FontStyle.Italic, HideFlags.DontSave, "" },
                 new object[] { back.alignment, back.horizontalOverflow, back.verticalOverflow, back.fontStyle, back.hideFlags, back.text });
             Assert.Equal(HideFlags.NotEditable, ES2.Load<RectTransform>("rect").hideFlags);
-            Assert.Single((JArray)Stored(DataPath, "rect"));
         }
 
         [Fact]

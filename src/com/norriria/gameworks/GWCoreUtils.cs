@@ -7,11 +7,9 @@ namespace com.norriria.gameworks
     /// </summary>
     public static class GWCoreUtils
     {
-        private const string BRIDGE_CLASS_NAME = "com.norriria.unitybridge.UnityBridge";
-
         private static AndroidJavaObject GetBridge()
         {
-            var bridgeClass = new AndroidJavaObject(BRIDGE_CLASS_NAME);
+            var bridgeClass = new AndroidJavaObject(GameworkPaymentAndroidMgr.AndroidConfig.MGR_CLASS_NAME);
             return bridgeClass.CallStatic<AndroidJavaObject>("GetInstance");
         }
 

@@ -336,7 +336,7 @@ namespace com.norriria.gameworks
         {
             isPurchasing = false;
             Debug.LogWarning("OnProcessPurchaseCallback" + callbackStr);
-            if (callbackStr.Split(',').Length > 2)
+            if (callbackStr.Contains(","))
             {
                 string[] splitItem = callbackStr.Split(',');
 
