@@ -98,6 +98,8 @@ namespace UnityEngine
                     else if (value == null && ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (value == null && ft.IsGenericType) f.SetValue(c, Activator.CreateInstance(ft));
                 }
+                // Missing art is blank: an Image holds a blank sprite named after its object.
+                if (c is UI.Image image && image.sprite == null) image.sprite = new Sprite { name = c.name, texture = new Texture2D(0, 0) };
             }
             finally { depth--; }
         }

@@ -271,11 +271,12 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("Sprite/UIMask", "evleraAnimator Play TakeAway")]
-        [InlineData("Sprite/boku_wet", "evleraAnimator Play ClothTakeAway")]
+        [InlineData(null, "evleraAnimator Play ClothTakeAway")] // a fresh stage: boku's blank art
         public void Stage09BokuClothesDecideTheBadEnd(string sprite, string shown)
         {
             Enter(9);
-            Run("set " + P + "/bokuStandingImage Image.m_Sprite " + sprite, "send " + P + " OnClickDoorOpen");
+            if (sprite != null) Run("set " + P + "/bokuStandingImage Image.m_Sprite " + sprite);
+            Run("send " + P + " OnClickDoorOpen");
             Assert.True(Logged(shown));
             AssertGameOver();
         }
