@@ -23,13 +23,7 @@ namespace UnityEngine
         /// <summary>Fixed to Android: on other platforms the payment code pays at once.</summary>
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
-        public static string dataPath { get { return Path.Combine(EngineHost.ProjectRoot, "Assets"); } }
-        public static string version = "1.0";
-        public static string identifier = "com.norrevo.evlera";
-        public static int targetFrameRate = -1;
-        public static bool runInBackground;
 
         public static SystemLanguage systemLanguage
         {
@@ -62,38 +56,30 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Engine.Log("[OpenURL] " + url); }
-        public static void Quit() { Engine.Log("[Quit]"); }
     }
 
     public static class Screen
     {
         public static int width { get { return 1080; } }
         public static int height { get { return 1920; } }
-        public static int sleepTimeout;
     }
 
     public static class Debug
     {
         public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Engine.Log("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception e) { Engine.LogException(e); }
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
     public sealed class Texture2D : Texture
     {
         byte[] pixels;
 
         public Texture2D(int width, int height) { Resize(width, height); }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 
         void Resize(int w, int h)
         {
@@ -101,8 +87,6 @@ namespace UnityEngine
             height = h;
             pixels = new byte[w * h * 4];
         }
-
-        public void Apply() { }
 
         /// <summary>An empty texture has nothing to encode.</summary>
         public byte[] EncodeToJPG(int quality = 75)
@@ -179,10 +163,6 @@ namespace UnityEngine
 
         public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Result<T>(); }
-        public T Get<T>(string fieldName) { Log(fieldName, null); return Result<T>(); }
-        public T GetStatic<T>(string fieldName) { Log(fieldName, null); return Result<T>(); }
-        public void Set<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
-        public void SetStatic<T>(string fieldName, T val) { Log(fieldName, new object[] { val }); }
         public void Dispose() { }
 
         /// <summary>The Java side's answer to a method, only when the player or a test gave one (EngineHost.AndroidAnswers).</summary>

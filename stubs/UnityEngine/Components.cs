@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public string state = "";
-        public float speed = 1f;
         internal Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         void Record(string what)
@@ -26,10 +25,6 @@ namespace UnityEngine
         }
         public void SetInteger(string name, int value) { parameters[name] = value; Record(name + "=" + value); }
         public void SetBool(string name, bool value) { parameters[name] = value; Record(name + "=" + value); }
-        public void SetFloat(string name, float value) { parameters[name] = value; Record(name + "=" + value); }
-        public void SetTrigger(string name) { parameters[name] = true; Record("trigger " + name); }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
 
         internal override string Describe()
         {
@@ -44,8 +39,6 @@ namespace UnityEngine
         public float pitch = 1f;
         public float volume = 1f;
         public bool mute;
-        public bool loop;
-        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
 
         public void Play()
@@ -53,16 +46,11 @@ namespace UnityEngine
             isPlaying = true;
             Engine.Log("[Audio] " + Engine.PathOf(gameObject) + " play " + (clip == null ? "(no clip)" : clip.name));
         }
-        public void PlayOneShot(AudioClip c)
-        {
-            Engine.Log("[Audio] " + Engine.PathOf(gameObject) + " play " + (c == null ? "(no clip)" : c.name));
-        }
         public void Stop()
         {
             isPlaying = false;
             Engine.Log("[Audio] " + Engine.PathOf(gameObject) + " stop");
         }
-        public void Pause() { isPlaying = false; }
 
         internal override string Describe()
         {
@@ -74,7 +62,6 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool blocksRaycasts = true;
-        public bool interactable = true;
     }
 
     public class Camera : Behaviour
@@ -84,11 +71,7 @@ namespace UnityEngine
         public static Camera main { get { return main_ ?? (main_ = new GameObject("Main Camera", (SceneManagement.SceneData)null).AddComponent<Camera>()); } }
     }
 
-    public sealed class Canvas : Behaviour
-    {
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-    }
+    public sealed class Canvas : Behaviour { }
 
     public partial class Renderer : Component
     {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop: a frame loop over simulated time (fixed step), message calls
-// found by reflection, coroutines, Invoke, deferred Destroy, activation and the end-of-frame work.
+// found by reflection, coroutines, deferred Destroy, activation and the end-of-frame work.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,29 +30,11 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
     public static class Time
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float timeScale = 1f;
-        public static float unscaledTime { get { return time; } }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float realtimeSinceStartup { get { return time; } }
         public static int frameCount { get; internal set; }
     }
 
@@ -60,8 +42,6 @@ namespace UnityEngine
     {
         internal static bool Building;
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<(MonoBehaviour mb, string method, float at, float repeat)> invokes =
-            new List<(MonoBehaviour, string, float, float)>();
         internal static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
@@ -221,7 +201,6 @@ namespace UnityEngine
                 case WaitForEndOfFrame _: c.endOfFrame = true; break;
                 case Coroutine other: c.waitFor = other; break;
                 case AsyncOperation op: c.until = () => op.isDone; break;
-                case CustomYieldInstruction y: c.until = () => !y.keepWaiting; break;
                 case IEnumerator e: c.waitFor = StartCoroutine(c.owner, e); break;
             }
             c.resumeFrame = Time.frameCount + 1;
@@ -242,29 +221,9 @@ namespace UnityEngine
             return Time.frameCount >= c.resumeFrame;
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, object routine)
-        {
-            foreach (var c in coroutines.Where(c => c.owner == owner && (c == routine || c.routine == routine)).ToList()) Finish(c);
-        }
-
         internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (var c in coroutines.Where(c => ReferenceEquals(c.owner, owner)).ToList()) Finish(c);
-        }
-
-        // ---- Invoke ----
-
-        internal static void Invoke(MonoBehaviour mb, string method, float delay, float repeat)
-        {
-            invokes.Add((mb, method, Time.time + delay, repeat));
-        }
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            invokes.RemoveAll(i => ReferenceEquals(i.mb, mb) && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invokes.Any(i => ReferenceEquals(i.mb, mb) && i.method == method);
         }
 
         // ---- destroy ----
@@ -309,14 +268,14 @@ namespace UnityEngine
             o.destroyed = true;
             if (o is GameObject g) foreach (var c in g.components) Forget(c);
             if (o is GameObject r) foreach (var t in r.transform.children) Forget(t.gameObject);
-            if (o is MonoBehaviour mb) { StopCoroutines(mb); CancelInvoke(mb, null); }
+            if (o is MonoBehaviour mb) StopCoroutines(mb);
         }
 
         // ---- the frame ----
 
         internal static bool Busy
         {
-            get { return coroutines.Count > 0 || invokes.Count > 0 || destroyQueue.Count > 0 || SceneManager.Pending; }
+            get { return coroutines.Count > 0 || destroyQueue.Count > 0 || SceneManager.Pending; }
         }
 
         internal static void Frame()
@@ -339,14 +298,6 @@ namespace UnityEngine
 
             foreach (var c in coroutines.ToList()) if (Ready(c)) Advance(c);
 
-            foreach (var i in invokes.Where(i => Time.time >= i.at - 1e-4f).ToList())
-            {
-                invokes.Remove(i);
-                if (i.mb.destroyed) continue;
-                if (i.repeat > 0) invokes.Add((i.mb, i.method, i.at + i.repeat, i.repeat));
-                Message(i.mb, i.method);
-            }
-
             foreach (var mb in Behaviours(live).ToList())
                 if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) Message(mb, "LateUpdate");
 
@@ -367,7 +318,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+            coroutines.Clear(); destroyQueue.Clear();
             UI.Graphic.ResetAll();
             Time.time = 0; Time.frameCount = 0; Time.timeScale = 1f;
             Building = false;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Object, GameObject, Component, Behaviour and MonoBehaviour: an in-memory
-// object model with Unity's null rules, messages found by reflection, coroutines and Invoke.
+// object model with Unity's null rules, messages found by reflection and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,18 +31,9 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, false); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             return (T)Cloner.Clone(original, parent, worldPositionStays);
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var clone = (T)Cloner.Clone(original, null, false);
-            var t = clone is GameObject g ? g.transform : ((Component)(Object)clone).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return clone;
         }
         public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false); }
 
@@ -86,12 +77,7 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, SceneManager.Active) { }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, SceneData scene)
         {
             this.name = name;
@@ -112,7 +98,6 @@ namespace UnityEngine
 
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
-        public Scene scene { get { return new Scene(transform.root.gameObject.sceneData); } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
@@ -124,7 +109,6 @@ namespace UnityEngine
                 return p.gameObject.activeInHierarchy;
             }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -162,7 +146,6 @@ namespace UnityEngine
             return components.FirstOrDefault(x => x.GetType().Name == type && !x.destroyed);
         }
         public T[] GetComponents<T>() { return components.Where(x => x is T && !x.destroyed).Cast<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return Engine.Subtree(this).Where(g => includeInactive || g.activeInHierarchy)
@@ -179,7 +162,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.AllLiveObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
@@ -192,11 +174,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && !mb.destroyed) found |= Engine.Message(mb, methodName, value, value != null);
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Engine.Subtree(this).ToList()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -212,27 +189,11 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.components.FirstOrDefault(x => x is T && !x.destroyed);
-                if (c != null) return (T)(object)c;
-            }
-            return default(T);
-        }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            go.SendMessage(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component
@@ -265,22 +226,8 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = Engine.FindMethod(GetType(), methodName, 0);
-            return m == null ? null : StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(this, routine); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-        public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
+        /// <summary>Nothing here can be invoked, so there is nothing to cancel.</summary>
+        public void CancelInvoke(string methodName) { }
     }
 
     // Attributes that only the editor reads.

@@ -16,12 +16,10 @@ namespace UnityEngine
         public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] data) { this.data = data; }
         public string text { get { return System.Text.Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); } }
-        public byte[] bytes { get { return data; } }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
         public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 
@@ -36,13 +34,9 @@ namespace UnityEngine
     {
         public Rect rect { get; internal set; }
         public Texture2D texture { get; internal set; }
-        public Vector2 pivot { get { return new Vector2(rect.width / 2, rect.height / 2); } }
     }
 
-    public sealed class AudioClip : Object
-    {
-        public float length { get { return 0f; } }
-    }
+    public sealed class AudioClip : Object { }
 
     public static class Resources
     {

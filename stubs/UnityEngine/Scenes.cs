@@ -9,7 +9,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public bool allowSceneActivation = true;
         public event Action<AsyncOperation> completed;
         internal void Complete() { isDone = true; completed?.Invoke(this); }
@@ -33,8 +32,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) { this.data = data; }
         public string name { get { return data?.name; } }
         public bool isLoaded { get { return data != null && data.loaded; } }
-        public bool IsValid() { return data != null; }
-        public int rootCount { get { return data == null ? 0 : data.roots.Count; } }
         public GameObject[] GetRootGameObjects() { return data == null ? new GameObject[0] : data.roots.Where(g => !g.destroyed).ToArray(); }
     }
 
@@ -59,12 +56,8 @@ namespace UnityEngine.SceneManagement
             return list;
         }
 
-        public static int sceneCount { get { return scenes.Count(s => s.loaded); } }
-        public static Scene GetActiveScene() { return new Scene(Active); }
-        public static Scene GetSceneAt(int index) { return new Scene(scenes.Where(s => s.loaded).ElementAt(index)); }
         public static Scene GetSceneByName(string name) { return new Scene(scenes.FirstOrDefault(s => s.loaded && s.name == name)); }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             var op = new AsyncOperation();

@@ -15,7 +15,7 @@ namespace UnityEngine
         public Vector3 normal;
         public Vector4 tangent;
         public Color32 color;
-        public Vector2 uv0, uv1, uv2, uv3;
+        public Vector2 uv0;
         public static UIVertex simpleVert
         {
             get { return new UIVertex { color = new Color32(255, 255, 255, 255), normal = new Vector3(0, 0, -1), tangent = new Vector4(1, 0, 0, -1) }; }
@@ -34,7 +34,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (var c in calls.ToList()) c(); }
     }
@@ -43,8 +42,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg0) { foreach (var c in calls.ToList()) c(arg0); }
     }
 }
@@ -70,18 +67,13 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject { get; set; }
     }
 
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public GameObject pointerDrag { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public bool dragging { get; set; }
     }
 
     public interface IEventSystemHandler { }
@@ -124,11 +116,7 @@ namespace UnityEngine.UI
         readonly List<UIVertex> verts = new List<UIVertex>();
         readonly List<int> indices = new List<int>();
 
-        public int currentVertCount { get { return verts.Count; } }
-        public int currentIndexCount { get { return indices.Count; } }
-
         public void Clear() { verts.Clear(); indices.Clear(); }
-        public void AddVert(UIVertex v) { verts.Add(v); }
         public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
         {
             var v = UIVertex.simpleVert;
@@ -136,8 +124,6 @@ namespace UnityEngine.UI
             verts.Add(v);
         }
         public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }
-        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = verts[i]; }
-        public void SetUIVertex(UIVertex vertex, int i) { verts[i] = vertex; }
 
         /// <summary>The mesh as a triangle list: one vertex per index.</summary>
         public void GetUIVertexStream(List<UIVertex> stream)
@@ -178,7 +164,6 @@ namespace UnityEngine.UI
 
         public Color effectColor { get { return m_EffectColor; } set { m_EffectColor = value; if (graphic != null) graphic.SetVerticesDirty(); } }
         public Vector2 effectDistance { get { return m_EffectDistance; } set { m_EffectDistance = value; if (graphic != null) graphic.SetVerticesDirty(); } }
-        public bool useGraphicAlpha { get { return m_UseGraphicAlpha; } set { m_UseGraphicAlpha = value; if (graphic != null) graphic.SetVerticesDirty(); } }
 
         /// <summary>Appends a copy of verts[start..end), then moves the originals by (x, y) in the shadow colour.</summary>
         protected void ApplyShadow(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
@@ -222,7 +207,6 @@ namespace UnityEngine.UI
 
         public virtual void SetAllDirty() { SetVerticesDirty(); }
         public virtual void SetVerticesDirty() { dirty.Add(this); }
-        public virtual void SetLayoutDirty() { }
         public virtual void SetNativeSize() { }
 
         protected override void OnEnable() { SetAllDirty(); }
@@ -270,9 +254,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Sprite m_Sprite;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; SetAllDirty(); } }
-        public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
-        public bool preserveAspect;
-        public float fillAmount = 1f;
 
         public override void SetNativeSize()
         {
@@ -288,7 +269,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Texture m_Texture;
         public Texture texture { get { return m_Texture; } set { m_Texture = value; SetVerticesDirty(); } }
-        public Rect uvRect = new Rect(0, 0, 1, 1);
     }
 
     public class Text : MaskableGraphic
@@ -301,8 +281,6 @@ namespace UnityEngine.UI
         public HorizontalWrapMode horizontalOverflow;
         public VerticalWrapMode verticalOverflow;
         public bool resizeTextForBestFit;
-        public float lineSpacing = 1f;
-        public bool supportRichText = true;
 
         internal override string Describe() { return base.Describe() + " \"" + m_Text.Replace("\n", "\\n") + "\""; }
 

@@ -139,11 +139,11 @@ namespace Game.Tests
             Run("set dropController DropController.beforeItemIds 7,5", "set dropController DropController.afterItemGameObject HideOwnObject,evleraWrapGameObject",
                 "set dropController DropController.dropEndSuccessed true", "drag 5 dropController");
             Assert.False(On("item"));
-            Assert.Equal(2, Find("animator").GetComponent<Animator>().GetInteger("Action"));
+            Assert.True(Logged("/animator Action=2"));
             Assert.True(Find("dropController").GetComponent<DropController>().IsSuccessFlg);
             Run("send dropController EndAnimationEvent 1");
             Assert.True(On("evleraWrapGameObject"));
-            Assert.Equal(0, Find("animator").GetComponent<Animator>().GetInteger("Action"));
+            Assert.True(Logged("/animator Action=0"));
             Assert.Empty(Find("ItemList").GetComponentsInChildren<ItemPrefabController>(true));
             Assert.False(Find("NoTouchCollider").GetComponent<Image>().enabled);
         }

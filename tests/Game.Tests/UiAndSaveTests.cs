@@ -73,7 +73,7 @@ namespace Game.Tests
             var offsets = Offsets(Modify(Effect<CircleOutline>(Color.black, new Vector2(4, 2))));
             Assert.Equal(11, offsets.Length);
             // Ring 1: four samples at half the distance, starting half a step round; ring 2: six at the full distance.
-            Assert.Equal(new Vector3(2 * Mathf.Cos(Mathf.PI / 4), Mathf.Sin(Mathf.PI / 4)), offsets[0]);
+            Assert.Equal(new Vector3(2 * Mathf.Cos((float)Math.PI / 4), Mathf.Sin((float)Math.PI / 4)), offsets[0]);
             Assert.Equal(new Vector3(4, 0), offsets[4]);
             for (int k = 0; k < 10; k++)
                 Assert.Equal(k < 4 ? 0.25f : 1f, offsets[k].x * offsets[k].x / 16 + offsets[k].y * offsets[k].y / 4, 4);
