@@ -114,8 +114,12 @@ namespace Game.Tests
             line.lightProbeUsage = LightProbeUsage.Off; line.reflectionProbeUsage = ReflectionProbeUsage.Simple;
             line.sortingLayerName = "Front"; line.sortingLayerID = 7; line.sortingOrder = 9;
             line.SetPositions(new[] { new Vector3(1, 2, 3), new Vector3(4, 5, 6) });
+            line.material = new Material { name = "lineMaterial" };
+            line.probeAnchor = Find("BGLayer").transform;
+            line.lightProbeProxyVolumeOverride = Find("NoTouchCollider");
 
             ES2.Save(line, "line");
+            Restart();
             var back = ES2.Load<LineRenderer>("line");
             ES2.Save(back, "again");
 
@@ -123,6 +127,9 @@ namespace Game.Tests
             Assert.True(JToken.DeepEquals(Stored(DataPath, "line"), Stored(DataPath, "again")));
             Assert.Equal(new[] { new Vector3(1, 2, 3), new Vector3(4, 5, 6) }, back.positions);
             Assert.Equal("Front", back.sortingLayerName);
+            Assert.Equal("lineMaterial", back.material.name);
+            Assert.Same(Find("BGLayer").transform, back.probeAnchor);
+            Assert.Same(Find("NoTouchCollider"), back.lightProbeProxyVolumeOverride);
         }
 
         [Fact]

@@ -35,7 +35,7 @@ public static class ES2
     {
         Split(identifier, out var file, out var tag);
         var all = Read(file);
-        all[tag] = ES2Writer.Token(data);
+        all[tag] = ES2Writer.Token(data, typeof(T));
         Write(file, all);
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for Easy Save 2's type system: ES2Type, the base of the ES2UserType_* classes that Easy Save
 // finds and uses for values of their type, with ES2Writer and ES2Reader. A value saved through its
 // type is the list of the values its Write wrote, in order; its Read takes them back in that order.
+// A material is kept by its name and an object of the loaded scenes by its path, and come back as such.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,20 +41,27 @@ public sealed class ES2Writer
 {
     readonly JArray values = new JArray();
 
-    public void Write<T>(T param) { values.Add(Token(param)); }
+    public void Write<T>(T param) { values.Add(Token(param, typeof(T))); }
 
-    /// <summary>A value as stored: through its ES2Type if it has one, arrays item by item.</summary>
-    internal static JToken Token(object value)
+    /// <summary>A value as stored: through the ES2Type of the type it is saved as, if it has one, arrays item by item.</summary>
+    internal static JToken Token(object value, Type type)
     {
         if (value == null) return JValue.CreateNull();
-        var es2 = ES2Type.For(value.GetType());
+        var es2 = ES2Type.For(type);
         if (es2 != null)
         {
             var writer = new ES2Writer();
             es2.Write(value, writer);
             return writer.values;
         }
-        if (value is Array array) return new JArray(array.Cast<object>().Select(Token));
+        if (value is Array array) return new JArray(array.Cast<object>().Select(v => Token(v, type.GetElementType())));
+        if (value is Material) return ((Material)value).name;
+        if (value is GameObject || value is Component)
+        {
+            var path = "";
+            for (var t = value is GameObject ? ((GameObject)value).transform : ((Component)value).transform; t != null; t = t.parent) path = "/" + t.name + path;
+            return path;
+        }
         if (value is UnityEngine.Object) throw new NotSupportedException("Easy Save: no type to save " + value.GetType().Name);
         return JToken.FromObject(value);
     }
@@ -75,6 +83,9 @@ public sealed class ES2Reader
         if (token.Type == JTokenType.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
         var es2 = ES2Type.For(type);
         if (es2 != null) return es2.Read(new ES2Reader((JArray)token));
+        if (type == typeof(Material)) return new Material { name = (string)token };
+        if (type == typeof(GameObject)) return GameObject.Find((string)token);
+        if (typeof(Component).IsAssignableFrom(type)) return GameObject.Find((string)token)?.GetComponent(type);
         if (!type.IsArray) return token.ToObject(type);
         var items = (JArray)token;
         var array = Array.CreateInstance(type.GetElementType(), items.Count);
