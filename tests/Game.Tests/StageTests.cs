@@ -398,6 +398,7 @@ namespace Game.Tests
         [InlineData(10, 800, 1400, 640, 1136)]
         public void ImageManagerSwapsToTheLocalizedSpriteAndFitsTheScreen(float x, int w, int h, float width, float height)
         {
+            MonoSingleton<DataManager>.Instance.SaveData("Localize", "SChinese");
             Art(("Sprite/ItemImage/item_5", 750, 1334), ("Sprite/Localize/ZhCN/item_5", w, h));
             EnterStage(3);
             Run("send StageSceneController ItemGetDialog 5");
