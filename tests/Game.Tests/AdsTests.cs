@@ -68,6 +68,7 @@ namespace Game.Tests
         {
             readonly HttpListener listener = new HttpListener();
             public readonly Dictionary<string, (int status, byte[] body)> Replies = new Dictionary<string, (int, byte[])>();
+            public readonly Dictionary<string, int> DelayMs = new Dictionary<string, int>();
             public readonly List<string> Requests = new List<string>();
             public readonly string Address;
 
@@ -94,6 +95,7 @@ namespace Game.Tests
                     lock (Requests) Requests.Add(ctx.Request.Url.PathAndQuery);
                     var segment = ctx.Request.Url.AbsolutePath.Trim('/').Split('/')[0];
                     var reply = Replies.TryGetValue(segment, out var r) ? r : (404, new byte[0]);
+                    if (DelayMs.TryGetValue(segment, out var ms)) Thread.Sleep(ms);
                     ctx.Response.StatusCode = reply.Item1;
                     ctx.Response.OutputStream.Write(reply.Item2, 0, reply.Item2.Length);
                     ctx.Response.Close();
@@ -130,10 +132,10 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("{}", null, "GWADUnityMgr onADCloseCallback closed")]
-        [InlineData("{\"AndroidVideoPlatform\":3}", "AdMobRewardBasedVideoAd OnAdLoaded", "AdMobRewardBasedVideoAd OnAdClosed")]
-        [InlineData("{\"AndroidVideoPlatform\":2}", "InMobiRewardedVideoAd OnAdLoadSucceeded", "InMobiRewardedVideoAd OnAdDismissed")]
-        public void VideoThroughAdStirRewardsWhenTheAdCloses(string config, string loaded, string closed)
+        [InlineData("{}", null, "", "GWADUnityMgr onADCloseCallback closed")]
+        [InlineData("{\"AndroidVideoPlatform\":3}", "AdMobRewardBasedVideoAd OnAdLoaded", "send AdMobRewardBasedVideoAd OnAdRewarded", "AdMobRewardBasedVideoAd OnAdClosed")]
+        [InlineData("{\"AndroidVideoPlatform\":2}", "InMobiRewardedVideoAd OnAdLoadSucceeded", "send InMobiRewardedVideoAd OnAdRewardActionCompleted", "InMobiRewardedVideoAd OnAdDismissed")]
+        public void VideoThroughAdStirRewardsWhenTheAdCloses(string config, string loaded, string rewarded, string closed)
         {
             UseAdConfig(config);
             var got = new List<AdStirMovieRewardManager.ResponseStatus>();
@@ -142,9 +144,36 @@ namespace Game.Tests
             EngineHost.RunUntilIdle();
             Assert.Equal(new[] { AdStirMovieRewardManager.ResponseStatus.STARTED }, got);
 
-            Run("send " + closed);
+            Run(rewarded, "send " + closed);
             Assert.Equal(new[] { AdStirMovieRewardManager.ResponseStatus.STARTED, AdStirMovieRewardManager.ResponseStatus.SUCCESS,
                 AdStirMovieRewardManager.ResponseStatus.CLOSE }, got);
+        }
+
+        [Theory]
+        [InlineData("{\"AndroidVideoPlatform\":3}", "AdMobRewardBasedVideoAd OnAdLoaded", "AdMobRewardBasedVideoAd OnAdClosed", "[Admob]HandleRewardBasedVideoLoaded")]
+        [InlineData("{\"AndroidVideoPlatform\":2}", "InMobiRewardedVideoAd OnAdLoadSucceeded", "InMobiRewardedVideoAd OnAdDismissed", "[Inmobi]HandleOnAdLoadSucceded")]
+        public void VideoClosedBeforeItsRewardFailsOnceAndGrantsNothing(string config, string loaded, string closed, string loadedLog)
+        {
+            UseAdConfig(config);
+            var got = new List<AdStirMovieRewardManager.ResponseStatus>();
+            Run("add BGLayer AdStirMovieRewardManager", "send " + loaded);
+            Find("BGLayer").GetComponent<AdStirMovieRewardManager>().Show(got.Add);
+            Run("send " + closed, "send " + loaded, "send " + closed);
+            Assert.Equal(new[] { AdStirMovieRewardManager.ResponseStatus.STARTED, AdStirMovieRewardManager.ResponseStatus.FAILED }, got);
+            Assert.Equal(2, EngineHost.Lines.Count(l => l.StartsWith(loadedLog)));
+        }
+
+        [Fact]
+        public void InMobiLoadRetriesStopOnceTheirBudgetIsSpent()
+        {
+            UseAdConfig("{\"AndroidInstPlatform\":2}");
+            var events = Find("InMobiInterstitialAd").GetComponent<InMobiAds.Api.InMobiAdEvents>();
+            for (int i = 0; i < 16; i++) events.OnAdLoadFailed(); // all within one 10 s wait
+            EngineHost.RunFor(11f);
+            int loads = EngineHost.Lines.Count(l => l.StartsWith("[InMobi] load InterstitialAd"));
+            events.OnAdLoadFailed();
+            EngineHost.RunFor(11f);
+            Assert.Equal(loads, EngineHost.Lines.Count(l => l.StartsWith("[InMobi] load InterstitialAd")));
         }
 
         [Fact]
@@ -189,6 +218,7 @@ namespace Game.Tests
         {
             server.Reply("ads", Listing);
             server.Replies["img"] = (200, new Texture2D(2, 2).EncodeToJPG());
+            server.DelayMs["img"] = 700; // each image comes after the panel has enabled its buttons
             Find("BGLayer").AddComponent<Test>();
             // Each image arrives in its own time: run frames until both buttons are built.
             EngineHost.Frame();
@@ -200,6 +230,7 @@ namespace Game.Tests
             var buttons = panel.ItemContents.GetComponentsInChildren<GViewButton>(true);
             Assert.Equal(2, buttons.Length);
             Assert.NotNull(buttons[0].GetComponent<RawImage>().texture);
+            Assert.All(buttons, b => Assert.True(b.IsClickable));
             Assert.Contains("/ads/?p=ios&b=com.android.test&f=json", server.Requests);
 
             EngineHost.RunFor(4f);
@@ -236,6 +267,15 @@ namespace Game.Tests
             WelletecAdAdc.HTTPReqJson("https://ads.example/ads/", s => result = s, e => result = "fail: " + e);
             EngineHost.RunUntilIdle();
             Assert.Equal(expected, result);
+        }
+
+        [Fact]
+        public void ImageFetchFailsOnAnErrorStatus()
+        {
+            string result = null;
+            WelletecAdAdc.HTTPFetchTexture("https://ads.example/img/1.png", t => result = "loaded", e => result = e);
+            EngineHost.RunUntilIdle();
+            Assert.Equal("Request Finished without success!", result);
         }
 
         [Theory]

@@ -91,7 +91,8 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("quit")]
-        [InlineData("pause true,focus false")]
+        [InlineData("focus true,pause true,focus false")] // the app has focus from its start, as in Unity
+        [InlineData("focus true,focus false,pause true")]
         public void SaveFileIsWrittenOnQuitAndInTheBackgroundAndReadBack(string commands)
         {
             Run("add BGLayer XPlayerPrefsAppListener");
@@ -110,6 +111,7 @@ namespace Game.Tests
             Assert.Equal(CRC32.GetCrc32(payload), BitConverter.ToInt32(raw, 8));
 
             var model = LoadModel(DataPath);
+            Assert.True(model.IsLoaded);
             Assert.Equal(7, model.GetInt("n", 0));
             Assert.Equal(1.5f, model.GetFloat("f", 0));
             Assert.Equal("こんにちは", model.GetString("s", null));
@@ -124,6 +126,33 @@ namespace Game.Tests
             new XPlayerPrefsSaveModel().Save(DataPath, "x.sav", () => background = Thread.CurrentThread.IsBackground);
             for (int i = 0; i < 500 && background == null; i++) Thread.Sleep(10);
             Assert.False(background);
+        }
+
+        [Fact]
+        public void TwoQuickSavesEachWriteTheirOwnFile()
+        {
+            var writeLock = (ReaderWriterLockSlim)typeof(XPlayerPrefsSaveModel).GetField("FWriteLock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var model = new XPlayerPrefsSaveModel();
+            writeLock.EnterWriteLock(); // both writers wait until the second Save has returned
+            model.Save(Path.Combine(DataPath, "a"), "a.sav", () => { });
+            model.Save(Path.Combine(DataPath, "b"), "b.sav", () => { });
+            writeLock.ExitWriteLock();
+            var first = Path.Combine(DataPath, "a", "a.sav");
+            for (int i = 0; i < 100 && !File.Exists(first); i++) Thread.Sleep(10);
+            Assert.True(File.Exists(first));
+        }
+
+        [Fact]
+        public void AFailedWriteIsLoggedAndANullCallbackIsSkipped()
+        {
+            var blocked = Path.Combine(DataPath, "blocked");
+            File.WriteAllText(blocked, "");
+            bool completed = false;
+            new XPlayerPrefsSaveModel().Save(blocked, "x.sav", () => completed = true);
+            new XPlayerPrefsSaveModel().Save(DataPath, "n.sav", null);
+            for (int i = 0; i < 100 && !(Logged("Error:") && File.Exists(Path.Combine(DataPath, "n.sav"))); i++) Thread.Sleep(10);
+            Assert.True(Logged("Error:"));
+            Assert.False(completed);
         }
 
         [Theory]
@@ -176,7 +205,7 @@ namespace Game.Tests
 
             GameworksAppRate.Init();
             GameworksAppRate.ShowRateApp();
-            Run("pause false");
+            Run("pause true");
             Assert.True(Logged("Show RateApp"));
             Assert.True(Logged("AppGoesToBackground"));
         }

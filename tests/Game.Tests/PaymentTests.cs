@@ -30,6 +30,7 @@ namespace Game.Tests
         public void StartUpRunsOnceAndASecondCopyDestroysItself()
         {
             Assert.True(Logged("[TapDB] onStart(") && Logged("UnityBridge.SetEnvironment()") && Logged("gwadsdkunitybridge.UnityBridge.initialize()"));
+            Assert.True(Logged("UnityBridge.InitPlugin()"));
             new GameObject("Copy");
             Run("add Copy WelletecRec");
             Assert.Null(Find("Copy"));
@@ -140,9 +141,9 @@ namespace Game.Tests
         [Fact]
         public void PurchaseRecordsGoOnTheBus()
         {
-            Deliver("OnPriceGetCallback", "{\"gem\":{\"ProductID\":\"gem\",\"Price\":\"6.00\",\"CurrencyType\":\"JPY\"}}");
+            Deliver("OnPriceGetCallback", "{\"gem\":{\"ProductID\":\"gem\",\"Price\":\"2.35\",\"CurrencyType\":\"JPY\"}}");
             Deliver("OnRequestPurchaseCallback", "o1,gem,5.00,alipay");
-            Assert.True(Logged("[TapDB] onChargeRequest(o1, gem, 600, JPY, 1, alipay)"));
+            Assert.True(Logged("[TapDB] onChargeRequest(o1, gem, 235, JPY, 1, alipay)"));
             Run("answer GetNetworkAndIMEI true", "send BGLayer Buy gem", "wait 1");
             Deliver("OnProcessPurchaseCallback", "gem,9000,o1");
             Assert.True(Logged("[TapDB] onChargeSuccess(o1)"));
@@ -153,6 +154,9 @@ namespace Game.Tests
         [Fact]
         public void PCStubPaysOnlyThroughItsDialog()
         {
+            bool initialized = false;
+            GameworkPaymentPCStubMgr.Instance.Init(() => initialized = true);
+            Assert.True(initialized);
             Run("send BGLayer BuyOnPC gem");
             Assert.False(Logged("[Store] paid"));
             Run("send DialogPanel/ButtonOK OnPointerClick");

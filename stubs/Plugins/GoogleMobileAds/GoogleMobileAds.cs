@@ -55,6 +55,7 @@ namespace GoogleMobileAds.Api
         public void OnAdFailedToLoad(string message = "No fill") { Raise("OnAdFailedToLoad", message); }
         public void OnAdOpening() { Raise("OnAdOpening", null); }
         public void OnAdClosed() { Raise("OnAdClosed", null); }
+        public void OnAdRewarded() { Raise("OnAdRewarded", null); }
 
         protected override string LoadEvent { get { return "OnAdLoaded"; } }
 
@@ -119,6 +120,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdRewarded;
 
         public static RewardBasedVideoAd Instance
         {

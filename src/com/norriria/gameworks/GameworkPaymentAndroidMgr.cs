@@ -47,7 +47,6 @@ namespace com.norriria.gameworks
 
             s_instance = this;
             DontDestroyOnLoad(gameObject);
-            m_bInitialized = true;
         }
 
         private void OnEnable()

@@ -55,6 +55,7 @@ namespace com.norriria.gameworks
 		#endregion
 
         private bool isInstOpened = false;
+        private bool isVideoRewarded = false;
 
         private Action onVideoComplete;
 		private Action onVideoFail;
@@ -150,9 +151,8 @@ namespace com.norriria.gameworks
 		}
 
 		/// <summary>
-		/// RewardBasedVideoAd is a shared singleton, so each call adds another copy of these
-		/// handlers to it. The Closed handler calls this method again, so the handlers pile up over
-		/// time.
+		/// RewardBasedVideoAd is a shared singleton and the Closed handler calls this method again,
+		/// so each handler is taken off before it is added, and it stays hooked once.
 		/// </summary>
 		override public void RequestReward()
 		{
@@ -162,9 +162,14 @@ namespace com.norriria.gameworks
             }
 
             rewardBasedVideoAd = RewardBasedVideoAd.Instance;
+			rewardBasedVideoAd.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+			rewardBasedVideoAd.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+			rewardBasedVideoAd.OnAdClosed -= HandleRewardBasedVideoClosed;
+			rewardBasedVideoAd.OnAdRewarded -= HandleRewardBasedVideoRewarded;
 			rewardBasedVideoAd.OnAdLoaded += HandleRewardBasedVideoLoaded;
 			rewardBasedVideoAd.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
 			rewardBasedVideoAd.OnAdClosed += HandleRewardBasedVideoClosed;
+			rewardBasedVideoAd.OnAdRewarded += HandleRewardBasedVideoRewarded;
 
 			AdRequest request = new AdRequest.Builder().Build();
 			rewardBasedVideoAd.LoadAd (request, AdmobConfig.GetVideoId());
@@ -360,16 +365,24 @@ namespace com.norriria.gameworks
 
 		}
 
+		private void HandleRewardBasedVideoRewarded (object sender, EventArgs e)
+		{
+			Debug.Log ("[Admob]HandleRewardBasedVideoRewarded event received");
+			isVideoRewarded = true;
+		}
+
 		/// <summary>
-		/// A close always counts as success here, whether or not a reward was earned; onVideoFail
-		/// is dropped without being called.
+		/// A close counts as success only when the reward event came first; else onVideoFail runs.
 		/// </summary>
 		private void HandleRewardBasedVideoClosed (object sender, EventArgs e)
 		{
 			Debug.Log ("[Admob]HandleRewardBasedVideoClosed event received");
-			if (onVideoComplete != null)
+			if (isVideoRewarded && onVideoComplete != null)
 				onVideoComplete ();
-			
+			else if (!isVideoRewarded && onVideoFail != null)
+				onVideoFail ();
+
+			isVideoRewarded = false;
 			onVideoComplete = null;
 			onVideoFail = null;
 
@@ -387,6 +400,7 @@ namespace com.norriria.gameworks
             //10秒後にリトライ
             yield return new WaitForSeconds(10);
             inst_retry_times--;
+            interstitialAd.Destroy();
             RequestInterstitial();
             yield return 0;
         }

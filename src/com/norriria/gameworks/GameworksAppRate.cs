@@ -41,7 +41,7 @@ namespace com.norriria.gameworks
             Debug.LogWarning("OnApplicationPause  " + isPause + "  " + isFocus);
 			#if UNITY_EDITOR
 			#else
-            if (!isPause)
+            if (isPause)
             {
                 AppGoesToBackground(true);
             }
@@ -50,7 +50,6 @@ namespace com.norriria.gameworks
                 isFocus = true;
             }
 			#endif
-            isPause = true;
 
            
         }

@@ -64,6 +64,7 @@ namespace com.norriria.gameworks
 
         private Action onVideoComplete;
         private Action onVideoFail;
+        private bool isVideoRewarded = false;
 
         /// <summary>
         /// An ID that is null, empty or "0" counts as absent. A missing app ID disables all three
@@ -128,7 +129,7 @@ namespace com.norriria.gameworks
             string bannerId = InmobiConfig.GetBannerId();
 
             // This builds the 320 by 50 banner and wires its handlers but does not load it. LoadAd
-            // runs when ShowBanner or reloadBannerAd finds an existing banner.
+            // runs from ShowBanner, or from reloadBannerAd when it finds an existing banner.
             bannerAd = new BannerAd(bannerId, 320, 50, 5);
             bannerAd.OnAdLoadSucceeded += HandleBannerOnAdLoadSucceeded;
             // Auto refresh is configured only after a successful load, with an interval of 30.
@@ -223,6 +224,7 @@ namespace com.norriria.gameworks
             else
             {
                 RequestBanner();
+                bannerAd.LoadAd();
             }
         }
 
@@ -266,8 +268,8 @@ namespace com.norriria.gameworks
                 failCallback();
                 return;
             }
-            // The callbacks are stored before the readiness check. Success fires later from
-            // HandleVideoAdDismissed, and failure from HandleVideoAdDisplayFailed.
+            // The callbacks are stored before the readiness check. HandleVideoAdDismissed later
+            // fires success after a reward or failure without one; HandleVideoAdDisplayFailed fails.
             onVideoComplete = successCallback;
             onVideoFail = failCallback;
 
@@ -290,8 +292,8 @@ namespace com.norriria.gameworks
         {
             Debug.Log("[Inmobi]HandleAdLoadFailed event received with message: " + args.Error);
 
-            // Retries stop only when the counter is exactly zero.
-            if (inst_retry_times == 0)
+            // Retries stop once the counter is spent; failures within one wait may take it below zero.
+            if (inst_retry_times <= 0)
                 return;
 
             // Interstitial and rewarded failures draw on the same inst_retry_times budget.
@@ -346,6 +348,7 @@ namespace com.norriria.gameworks
         public void HandleRewardActionCompleted(object sender, AdRewardActionCompletedEventArgs args)
         {
             Debug.Log("[Inmobi]HandleRewardActionCompleted event received for " + args.Rewards);
+            isVideoRewarded = true;
         }
 
         //------------------------- 视频广告回调 ------------------------
@@ -358,7 +361,7 @@ namespace com.norriria.gameworks
         {
             Debug.Log("[Inmobi]HandleAdLoadFailed event received with message: " + args.Error);
 
-            if (inst_retry_times == 0)
+            if (inst_retry_times <= 0)
                 return;
 
             StartCoroutine(reloadVideoAd());
@@ -373,11 +376,17 @@ namespace com.norriria.gameworks
         public void HandleVideoAdDismissed(object sender, EventArgs args)
         {
             Debug.Log("[Inmobi]HandleVideoAdDismissed event received");
-            // This runs on every dismissal, whether or not a reward event arrived. onVideoComplete
-            // is never cleared, so a later dismissal calls it again.
-            if(onVideoComplete != null){
+            // Success only when a reward event came before the dismissal, else failure; both are
+            // cleared, so a later dismissal calls neither.
+            if(isVideoRewarded && onVideoComplete != null){
                 onVideoComplete();
             }
+            else if(!isVideoRewarded && onVideoFail != null){
+                onVideoFail();
+            }
+            isVideoRewarded = false;
+            onVideoComplete = null;
+            onVideoFail = null;
             if(rewardedVideoAd != null){
                 rewardedVideoAd.LoadAd();
             }

@@ -53,6 +53,7 @@ namespace com.norriria.gameworks
             Texture2D t = UnityEngine.ScreenCapture.CaptureScreenshotAsTexture();
              
             byte[] d = t.EncodeToJPG();
+            Destroy(t);
 
             File.WriteAllBytes(vpath + "/screencapture.jpg", d);
 

@@ -108,9 +108,8 @@ namespace com.norriria.gameworks
 
 			Debug.LogWarning("Tapdb::OnRecordPurchaseRequest()");  
 
-			// Price is sent in hundredths, truncated. 6.99 becomes 698 because 6.99f*100 is
-			// slightly below 699.
-			TapDB.onChargeRequest(orderId, productId, (int)(price * 100), currencyType, 1, paymentMethod);
+			// Price is sent in hundredths, rounded, since 6.99f*100 is slightly below 699.
+			TapDB.onChargeRequest(orderId, productId, (int)System.Math.Round(price * 100), currencyType, 1, paymentMethod);
 		}
 
 		//充值成功

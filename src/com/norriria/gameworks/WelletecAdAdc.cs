@@ -132,6 +132,10 @@ namespace com.norriria.gameworks
                             onSuccess(newTex);
 
                         }
+                        else
+                        {
+                            onFail("Request Finished without success!");
+                        }
                         break;
 
                     // The request finished with an unexpected error. The request's Exception property may contain more info about the error.

@@ -46,6 +46,10 @@ namespace com.norriria.gameworks
         {
             isPause = state;
             Debug.Log(string.Format("[OnApplicationPause]isPause {0} isFocus {1}", isPause, isFocus));
+            // Focus loss may come first; then this pause is what sends the app to the background.
+            if (isPause && !isFocus) {
+                NormalSave();
+            }
         }
  
         private void OnApplicationFocus(bool state)
@@ -57,8 +61,8 @@ namespace com.norriria.gameworks
             {
                 // Back to game
             }
-            // Pause arrives before focus loss, so this pair means the app went to the background.
-            // Saving here matters because mobile apps may be killed without OnApplicationQuit.
+            // Pause and focus loss come in either order; whichever is second saves. Saving here
+            // matters because mobile apps may be killed without OnApplicationQuit.
             if (isPause && !isFocus) {
                 // switch to back.
                 NormalSave();

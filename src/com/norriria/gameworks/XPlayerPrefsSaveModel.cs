@@ -340,8 +340,8 @@ namespace com.norriria.gameworks
         /// 强制写入硬盘
         /// </summary>
         public void Save(string path, string fileName, System.Action onComplete){
-            // Kept on the instance because the background thread reads these fields after Save
-            // returns.
+            // Kept on the instance; the background thread writes to this call's own path and name,
+            // so a second Save cannot redirect it.
             savePath = path;
             saveName = fileName;
              
@@ -372,17 +372,28 @@ namespace com.norriria.gameworks
                 }
                 var subThread = new System.Threading.Thread(() =>
                 {
-                    FWriteLock.PerformUsingWriteLock(() =>
+                    try
                     {
-                        if (!System.IO.Directory.Exists(savePath))
+                        FWriteLock.PerformUsingWriteLock(() =>
                         {
-                            System.IO.Directory.CreateDirectory(savePath);
-                        }
-                        File.WriteAllBytes(Path.Combine(savePath, saveName), chunkdata);
-                        // Runs on the worker thread, not the main thread. Callbacks must not touch
-                        // Unity objects.
-                        onComplete.Invoke();
-                    });
+                            if (!System.IO.Directory.Exists(path))
+                            {
+                                System.IO.Directory.CreateDirectory(path);
+                            }
+                            File.WriteAllBytes(Path.Combine(path, fileName), chunkdata);
+                            // Runs on the worker thread, not the main thread. Callbacks must not touch
+                            // Unity objects.
+                            if (onComplete != null)
+                            {
+                                onComplete.Invoke();
+                            }
+                        });
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed write is logged here, on the worker thread; onComplete does not run.
+                        Debug.LogError(ex.Message);
+                    }
                 });
                 // A foreground thread keeps the process alive, so a save started at quit finishes.
                 subThread.IsBackground = false;
@@ -465,6 +476,7 @@ namespace com.norriria.gameworks
                 isLoaded = true;
                 Debug.LogError(ex.Message);
             }
+            isLoaded = true;
         }
 
     }

@@ -20,7 +20,7 @@ namespace com.norriria.gameworks.webview
         [HideInInspector]
         public bool IsClickable;
 
-        void Start()
+        void Awake()
         {
             // Starts disabled; the panel enables taps after its delay.
             IsClickable = false;
@@ -29,8 +29,8 @@ namespace com.norriria.gameworks.webview
 
         public void SetWebData(Texture2D tex, string clickUrl)
         {
-            // SetWebData can run before Start, so the RawImage is fetched here if it is still
-            // null.
+            // SetWebData can run before Awake, on a copy not yet active, so the RawImage is
+            // fetched here if it is still null.
             if (webTexture == null)
             {
                 webTexture = GetComponent<RawImage>();

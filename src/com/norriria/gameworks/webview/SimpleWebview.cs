@@ -87,7 +87,7 @@ namespace com.norriria.gameworks.webview
                 isClickable = false;
                 if (transform != null)
                 {
-                    DestroyImmediate(this.transform.gameObject);
+                    DestroyImmediate(this.transform.root.gameObject);
                 }
             }
 
@@ -198,13 +198,19 @@ namespace com.norriria.gameworks.webview
                     {
                         WebAdInfo.AdItem item = welletecJson.Items[i];
                         // Each image loads independently, and its button is added when that image
-                        // arrives. onSuccess below runs before any image has loaded, and an image
-                        // that fails leaves its item out.
+                        // arrives, clickable as the panel is then. onSuccess below runs before any
+                        // image has loaded, and an image that fails, or comes after the panel has
+                        // closed, leaves its item out.
                         WelletecAdAdc.HTTPFetchTexture(item.Image, (Texture2D p) =>
                         {
+                            if (this == null)
+                            {
+                                return;
+                            }
                             GViewButton obj = GameObject.Instantiate(ItemSample, ItemContents, false) as GViewButton;
                             obj.gameObject.SetActive(true);
                             obj.SetWebData(p, item.Link);
+                            obj.IsClickable = isClickable;
                             viewButtons.Add(obj);
                         }, (string err) =>
                         {
