@@ -49,6 +49,10 @@ namespace evlera
                 // This branch never releases the touch block; the clip's events must do so.
                 animator.Play("Evlera");
             }
+            else
+            {
+                NoTouchColliderManager.Instance.Show(false);
+            }
 
             // Counting goes on past 2, so later drops destroy the item and play nothing.
             showAnimationNum++;

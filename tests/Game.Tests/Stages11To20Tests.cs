@@ -249,6 +249,19 @@ namespace Game.Tests
             Assert.True(Over);
         }
 
+        [Fact]
+        public void Stage13ATreeDropAfterBothClipsGivesTouchBack()
+        {
+            Enter(13);
+            Target("centerRoomGameObject", "DropStage13TreeController", "beforeItemIds", "45,46,47");
+            Drag("centerRoomGameObject", 45);
+            Run("wait 2", "add centerRoomGameObject AnimationEventHelper");
+            Drag("centerRoomGameObject", 46);
+            Run("send centerRoomGameObject AnimationEnd");
+            Drag("centerRoomGameObject", 47);
+            Assert.False(Find("NoTouchCollider").GetComponent<UnityEngine.UI.Image>().enabled);
+        }
+
         [Theory]
         [InlineData("OnClickDoor", "evleraAnimator Play TakeAway")]
         [InlineData("OnClickShelfTop", "evleraShelfTopGameObject2 Play Move2")]
