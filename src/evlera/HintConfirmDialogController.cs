@@ -59,8 +59,8 @@ namespace evlera
 
         public void OnClickOk()
         {
-            // Blocks repeated taps while a video request is pending; CallBack or adstirMoiveStop
-            // clears the flag.
+            // Blocks repeated taps while a video request is pending; CallBack, adstirMoiveStop or
+            // hiding the dialog clears the flag.
             if (isClicked)
             {
                 return;
@@ -94,12 +94,13 @@ namespace evlera
         }
 
         /// <summary>
-        /// Always re-enables the hint close button and cancels any pending adstirMoiveStop call
-        /// scheduled with Invoke.
+        /// Always re-enables the hint close button, lets the OK button work again when the dialog
+        /// is next shown and cancels any pending adstirMoiveStop call scheduled with Invoke.
         /// </summary>
         private void OnDisable()
         {
             hintCloseButton.enabled = true;
+            isClicked = false;
 
             CancelInvoke("adstirMoiveStop");
         }

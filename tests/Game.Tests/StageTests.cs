@@ -279,6 +279,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HintConfirmOkWorksAgainOnceTheDialogIsReopened()
+        {
+            EnterStage(8);
+            Run("send StageSceneController OnClickHintDialog", "add hintConfirmDialog HintConfirmDialogController",
+                "send hintConfirmDialog OnClickOk", "send hintDialog OnClickClose",
+                "send StageSceneController OnClickHintDialog", "send hintConfirmDialog OnClickOk");
+            Assert.Equal(2, Count("ShowIncentiveVideo()"));
+        }
+
+        [Fact]
         public void Stage20HeartKeyOpensTheEnding()
         {
             EnterStage(20);
