@@ -144,6 +144,10 @@ namespace evlera
 				{
 					stagePrefabStageGameObject = child.gameObject;
 				}
+				if (StageId == 12)
+				{
+					stage12PrefabController = stagePrefabStageGameObject.GetComponent<Stage12PrefabController>();
+				}
 				return;
 			}
 

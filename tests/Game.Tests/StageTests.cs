@@ -91,6 +91,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Stage12PlacedUnderTheStageObjectScrollsToo()
+        {
+            // The Stage scene holds a stage 12 under the stage object, as the editor can place one.
+            EngineHost.SceneExtras += scene =>
+            {
+                if (scene.name == "Stage") scene.GetRootGameObjects()[0].transform.Find("stageGameObject/Stage12").gameObject.AddComponent<Stage12PrefabController>();
+            };
+            EnterStage(12);
+            Run("set Stage12 Stage12PrefabController.rooms doorWrapGameObject,centerRoomGameObject,evleraWrapGameObject",
+                "send StageSceneController OnClickLeftButton");
+            Assert.Equal(1080f, Find("stageGameObject").transform.localPosition.x);
+            Assert.Equal(-1080f, Find("evleraWrapGameObject").transform.localPosition.x);
+        }
+
+        [Fact]
         public void MenuLinksReceiptAndKeyLock()
         {
             EnterStage(3);
