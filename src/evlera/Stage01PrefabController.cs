@@ -272,7 +272,7 @@ namespace evlera
         }
 
         /// <summary>
-        /// 右ボタンのEventTriggerを無効化
+        /// 右ボタンのEventTriggerを有効化・無効化
         /// </summary>
         private void toggleRightButton(bool isActive)
         {
@@ -282,7 +282,7 @@ namespace evlera
             }
 
             //Stageの高速化の為eventtrigger表示しないので切り替え
-            stageSceneController.RightButton.GetComponent<EventTrigger>().enabled = false;
+            stageSceneController.RightButton.GetComponent<EventTrigger>().enabled = isActive;
         }
 
         /// <summary>
