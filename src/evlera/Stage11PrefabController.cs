@@ -168,6 +168,7 @@ namespace evlera
             }
             else
             {
+                Destroy(evlera);
                 // Failure reuses the bad door path, which locks input again and starts BadEnd;
                 // this coroutine ends here.
                 OnClickDoorBad();
