@@ -80,8 +80,7 @@ namespace evlera
 				yield return new WaitForSeconds(0.5f);
 				windowCat.SetActive(true);
 				windowCatClickZone.SetActive(true);
-				// All-zero components are set directly, not through Quaternion.identity.
-				catEating.GetComponent<RectTransform>().rotation = new Quaternion(0, 0, 0, 0);
+				catEating.GetComponent<RectTransform>().rotation = Quaternion.identity;
 				catEating.SetActive(false);
 			}
 			MonoSingleton<NoTouchColliderManager>.Instance.Show(false);
