@@ -20,8 +20,6 @@ namespace com.norriria.gameworks
         /// </summary>
         private static ReaderWriterLockSlim FWriteLock = new ReaderWriterLockSlim();
         bool isLoaded;
-        string savePath;
-        string saveName;
 
         public bool IsLoaded { get {
                 return isLoaded;
@@ -340,11 +338,8 @@ namespace com.norriria.gameworks
         /// 强制写入硬盘
         /// </summary>
         public void Save(string path, string fileName, System.Action onComplete){
-            // Kept on the instance; the background thread writes to this call's own path and name,
-            // so a second Save cannot redirect it.
-            savePath = path;
-            saveName = fileName;
-             
+            // The background thread writes to this call's own path and name, so a second Save
+            // cannot redirect it.
             try
             {
                 // Serialization and framing happen on the calling thread, so the bytes written are
