@@ -88,40 +88,40 @@ public class CircleOutline : ModifiedShadow
 		}
 
 		// Copies across all rings, with ring sizes growing by sampleIncrement: firstSample 4,
-		// increment 2 and 2 rings give (8 + 2) * 2 / 2 = 10. num2 adds one for the original.
-		int num = (m_firstSample * 2 + m_sampleIncrement * (m_circleCount - 1)) * m_circleCount / 2;
-		int num2 = verts.Count * (num + 1);
-		if (verts.Capacity < num2)
+		// increment 2 and 2 rings give (8 + 2) * 2 / 2 = 10. The capacity adds one for the original.
+		int copyCount = (m_firstSample * 2 + m_sampleIncrement * (m_circleCount - 1)) * m_circleCount / 2;
+		int neededCapacity = verts.Count * (copyCount + 1);
+		if (verts.Capacity < neededCapacity)
 		{
-			verts.Capacity = num2;
+			verts.Capacity = neededCapacity;
 		}
 
 		int count = verts.Count;
-		int num3 = 0;
-		int num4 = m_firstSample;
+		int start = 0;
+		int sampleCount = m_firstSample;
 		// Ring i sits at i / circleCount of effectDistance, so the outermost ring reaches the full
 		// distance.
-		float num5 = base.effectDistance.x / (float)circleCount;
-		float num6 = base.effectDistance.y / (float)circleCount;
+		float stepX = effectDistance.x / circleCount;
+		float stepY = effectDistance.y / circleCount;
 		for (int i = 1; i <= m_circleCount; i++)
 		{
-			float num7 = num5 * (float)i;
-			float num8 = num6 * (float)i;
-			float num9 = (float)Math.PI * 2f / (float)num4;
+			float radiusX = stepX * i;
+			float radiusY = stepY * i;
+			float angleStep = (float)Math.PI * 2f / sampleCount;
 			// Odd rings start half a step around, which puts their samples between those of the
 			// even rings.
-			float num10 = (float)(i % 2) * num9 * 0.5f;
-			for (int j = 0; j < num4; j++)
+			float angle = (i % 2) * angleStep * 0.5f;
+			for (int j = 0; j < sampleCount; j++)
 			{
 				// Each pass shifts this block and appends an untouched copy for the next pass to
 				// start from.
-				int num11 = num3 + count;
-				ApplyShadow(verts, effectColor, num3, num11, num7 * Mathf.Cos(num10), num8 * Mathf.Sin(num10));
-				num3 = num11;
-				num10 += num9;
+				int end = start + count;
+				ApplyShadow(verts, effectColor, start, end, radiusX * Mathf.Cos(angle), radiusY * Mathf.Sin(angle));
+				start = end;
+				angle += angleStep;
 			}
 
-			num4 += m_sampleIncrement;
+			sampleCount += m_sampleIncrement;
 		}
 	}
 }

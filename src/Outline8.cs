@@ -17,14 +17,14 @@ public class Outline8 : ModifiedShadow
 		}
 
 		// Eight shifted copies plus the original.
-		int num = verts.Count * 9;
-		if (verts.Capacity < num)
+		int neededCapacity = verts.Count * 9;
+		if (verts.Capacity < neededCapacity)
 		{
-			verts.Capacity = num;
+			verts.Capacity = neededCapacity;
 		}
 
 		int count = verts.Count;
-		int num2 = 0;
+		int start = 0;
 		for (int i = -1; i <= 1; i++)
 		{
 			for (int j = -1; j <= 1; j++)
@@ -32,9 +32,9 @@ public class Outline8 : ModifiedShadow
 				// The centre offset would only duplicate the original, so it is skipped.
 				if (i != 0 || j != 0)
 				{
-					int num3 = num2 + count;
-					ApplyShadow(verts, effectColor, num2, num3, effectDistance.x * (float)i, effectDistance.y * (float)j);
-					num2 = num3;
+					int end = start + count;
+					ApplyShadow(verts, effectColor, start, end, effectDistance.x * i, effectDistance.y * j);
+					start = end;
 				}
 			}
 		}
