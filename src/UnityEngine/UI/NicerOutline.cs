@@ -68,7 +68,7 @@ namespace UnityEngine.UI
 				{
 					value.y = -600f;
 				}
-				if (!(m_EffectDistance == value))
+				if (m_EffectDistance != value)
 				{
 					m_EffectDistance = value;
 					if (graphic != null)
@@ -101,33 +101,33 @@ namespace UnityEngine.UI
 		protected void ApplyShadow(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
 		{
 			// Room for one appended copy per vertex in range. A full-list range doubles the count.
-			int num = verts.Count * 2;
-			if (verts.Capacity < num)
+			int neededCapacity = verts.Count * 2;
+			if (verts.Capacity < neededCapacity)
 			{
-				verts.Capacity = num;
+				verts.Capacity = neededCapacity;
 			}
 
 			for (int i = start; i < end; i++)
 			{
-				UIVertex item = verts[i];
+				UIVertex vertex = verts[i];
 				// The appended entry is the untouched vertex, and the entry at i becomes the
 				// shadow. Later passes start at the appended block, so the original mesh always
 				// ends last and draws on top.
-				verts.Add(item);
-				Vector3 position = item.position;
+				verts.Add(vertex);
+				Vector3 position = vertex.position;
 				position.x += x;
 				position.y += y;
-				item.position = position;
-				Color32 color3 = color;
+				vertex.position = position;
+				Color32 shadowColor = color;
 				if (m_UseGraphicAlpha)
 				{
 					// Effect alpha is scaled by the vertex alpha: 128 * 128 / 255 gives 64. The
 					// product is at most 255 * 255, so the result fits a byte.
-					color3.a = (byte)((uint)(color3.a * verts[i].color.a) / 255u);
+					shadowColor.a = (byte)(shadowColor.a * verts[i].color.a / 255);
 				}
 
-				item.color = color3;
-				verts[i] = item;
+				vertex.color = shadowColor;
+				verts[i] = vertex;
 			}
 		}
 
@@ -136,44 +136,44 @@ namespace UnityEngine.UI
 		{
             if (IsActive())
             {
-                Text component = GetComponent<Text>();
-                float num = 1f;
-                if ((bool)(Object)component && component.resizeTextForBestFit)
+                Text textComponent = GetComponent<Text>();
+                float bestFitScale = 1f;
+                if (textComponent && textComponent.resizeTextForBestFit)
                 {
                     // Shrinks the outline along with best-fit text: max size 41 and used size 20
                     // give 0.5.
-                    num = (float)component.cachedTextGenerator.fontSizeUsedForBestFit / (float)(component.resizeTextMaxSize - 1);
+                    bestFitScale = (float)textComponent.cachedTextGenerator.fontSizeUsedForBestFit / (textComponent.resizeTextMaxSize - 1);
                 }
 
-                float num2 = effectDistance.x * num;
-                float num3 = effectDistance.y * num;
+                float distanceX = effectDistance.x * bestFitScale;
+                float distanceY = effectDistance.y * bestFitScale;
                 var list = new List<UIVertex>();
                 vh.GetUIVertexStream(list);
                 int start = 0;
                 int end = list.Count;
                 // Eight chained passes grow the list ninefold, so 6 vertices become 54.
-                ApplyShadow(list, effectColor, start, list.Count, num2, num3);
+                ApplyShadow(list, effectColor, start, list.Count, distanceX, distanceY);
                 start = end;
                 end = list.Count;
-                ApplyShadow(list, effectColor, start, list.Count, num2, 0f - num3);
+                ApplyShadow(list, effectColor, start, list.Count, distanceX, -distanceY);
                 start = end;
                 end = list.Count;
-                ApplyShadow(list, effectColor, start, list.Count, 0f - num2, num3);
+                ApplyShadow(list, effectColor, start, list.Count, -distanceX, distanceY);
                 start = end;
                 end = list.Count;
-                ApplyShadow(list, effectColor, start, list.Count, 0f - num2, 0f - num3);
+                ApplyShadow(list, effectColor, start, list.Count, -distanceX, -distanceY);
                 start = end;
                 end = list.Count;
-                ApplyShadow(list, effectColor, start, list.Count, num2, 0f);
+                ApplyShadow(list, effectColor, start, list.Count, distanceX, 0f);
                 start = end;
                 end = list.Count;
-                ApplyShadow(list, effectColor, start, list.Count, 0f - num2, 0f);
+                ApplyShadow(list, effectColor, start, list.Count, -distanceX, 0f);
                 start = end;
                 end = list.Count;
-                ApplyShadow(list, effectColor, start, list.Count, 0f, num3);
+                ApplyShadow(list, effectColor, start, list.Count, 0f, distanceY);
                 start = end;
                 end = list.Count;
-                ApplyShadow(list, effectColor, start, list.Count, 0f, 0f - num3);
+                ApplyShadow(list, effectColor, start, list.Count, 0f, -distanceY);
                 vh.Clear();
                 vh.AddUIVertexTriangleStream(list);
             }
