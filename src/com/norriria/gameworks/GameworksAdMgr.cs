@@ -11,7 +11,7 @@ namespace com.norriria.gameworks
 	public class GameworksAdMgr : SingletonMono<GameworksAdMgr>
 	{
 		private static ScriptableGWADConfig mScriptableGWADConfig=null;
-		private GameworksAdTemplate instAdTemplateTemplate = null;
+		private GameworksAdTemplate instAdTemplate = null;
 		private GameworksAdTemplate rewardAdTemplate = null;
 		private bool isInit = false;
 
@@ -46,13 +46,13 @@ namespace com.norriria.gameworks
 
 			this.gameObject.name = "GameworksAdMgr";
 
-            if (instAdTemplateTemplate == null)
+            if (instAdTemplate == null)
             {
-                instAdTemplateTemplate = GetInstPlugin();
-                instAdTemplateTemplate.Init();
+                instAdTemplate = GetInstPlugin();
+                instAdTemplate.Init();
             }
             else {
-                instAdTemplateTemplate.Init();
+                instAdTemplate.Init();
             }
 
 			if(rewardAdTemplate==null)
@@ -87,8 +87,8 @@ namespace com.norriria.gameworks
 		{
 			if(Application.isEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
 			{
-				instAdTemplateTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
-				return instAdTemplateTemplate;
+				instAdTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
+				return instAdTemplate;
 			}
 			else
 			{
@@ -98,26 +98,26 @@ namespace com.norriria.gameworks
 				{
                         if (mScriptableGWADConfig.AndroidInstPlatform == ScriptableGWADConfig.E_AndroidAdPlatform.GWADSDK)
                         {
-                            instAdTemplateTemplate = GetAdComponent<GameworksGWADSDKAndroid>(this.gameObject);
+                            instAdTemplate = GetAdComponent<GameworksGWADSDKAndroid>(this.gameObject);
                         }
                         else if (mScriptableGWADConfig.AndroidInstPlatform == ScriptableGWADConfig.E_AndroidAdPlatform.INMOBI)
                         {
-                            instAdTemplateTemplate = GetAdComponent<GameworksInmobiAd>(this.gameObject);
+                            instAdTemplate = GetAdComponent<GameworksInmobiAd>(this.gameObject);
                         }
                         else if (mScriptableGWADConfig.AndroidInstPlatform == ScriptableGWADConfig.E_AndroidAdPlatform.GOOGLE_ADMOB)
                         {
-                            instAdTemplateTemplate = GetAdComponent<GameworksAdmobAd>(this.gameObject);
+                            instAdTemplate = GetAdComponent<GameworksAdmobAd>(this.gameObject);
                         }
                         else {
-                            instAdTemplateTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
+                            instAdTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
                         }
 				}
 				else 
 				{
 					Debug.LogWarning("Ad config ScriptableGWADConfig not found");
-					instAdTemplateTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
+					instAdTemplate = GetAdComponent<GameworksAdPCStub>(this.gameObject);
 				}
-				return instAdTemplateTemplate;
+				return instAdTemplate;
 			}
 
 		}
