@@ -4,29 +4,28 @@ using UnityEngine;
 namespace com.norriria.gameworks
 {
     public class QTapdbConfig {
-        public QTapdbConfig.QConfigFile Config;
+        public QConfigFile Config;
         public QTapdbConfig()
         {
         }
 
         public void ReadConfig(string json)
         {
-            QTapdbConfig.QConfigFile qconfigFile = QTapdbConfig.Load(json);
-            this.Config = qconfigFile;
+            this.Config = Load(json);
         } 
 
-        public static QTapdbConfig.QConfigFile Load(string json)
+        public static QConfigFile Load(string json)
         {
             // A crude JSON check. Anything without braces yields an empty config with null fields.
             if (json.Contains("{") && json.Contains("}"))
             {
                 Debug.Log("Load QConfigFile... ok");
-                return FrameworkUtils.JsonDeserialize<QTapdbConfig.QConfigFile>(json);
+                return FrameworkUtils.JsonDeserialize<QConfigFile>(json);
             }
             else
             {
                 Debug.Log("Load QConfigFile... failed");
-                return new QTapdbConfig.QConfigFile(); 
+                return new QConfigFile(); 
             }
         }
 
