@@ -162,7 +162,7 @@ namespace com.norriria.gameworks.webview
             {
                 panelPath += "_portrait";
             }
-            GameObject panelObj = GameObject.Instantiate((Resources.Load(panelPath)) as GameObject, wvHandlerObj.transform, false) as GameObject;
+            GameObject panelObj = GameObject.Instantiate(Resources.Load(panelPath) as GameObject, wvHandlerObj.transform, false);
             panelObj.GetComponent<SimpleWebview>().SetOnCloseListener(onClose);
             panelObj.GetComponent<SimpleWebview>().ShowWebview(url, isLandScape);
         }
@@ -207,11 +207,11 @@ namespace com.norriria.gameworks.webview
                             {
                                 return;
                             }
-                            GViewButton obj = GameObject.Instantiate(ItemSample, ItemContents, false) as GViewButton;
-                            obj.gameObject.SetActive(true);
-                            obj.SetWebData(p, item.Link);
-                            obj.IsClickable = isClickable;
-                            viewButtons.Add(obj);
+                            GViewButton button = GameObject.Instantiate(ItemSample, ItemContents, false);
+                            button.gameObject.SetActive(true);
+                            button.SetWebData(p, item.Link);
+                            button.IsClickable = isClickable;
+                            viewButtons.Add(button);
                         }, (string err) =>
                         {
 
