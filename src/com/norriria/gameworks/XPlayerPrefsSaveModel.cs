@@ -431,7 +431,7 @@ namespace com.norriria.gameworks
                     {
                         using (BinaryReader br = new BinaryReader(ms))
                         {
-                            br.BaseStream.Seek(0, 0);
+                            br.BaseStream.Seek(0, SeekOrigin.Begin);
                             headID = encoding.GetString(br.ReadBytes(4));
                             fileID = encoding.GetString(br.ReadBytes(4));
                             crc32 = br.ReadInt32();
