@@ -33,10 +33,10 @@ public class BGLayer : MonoBehaviour
                 if (BGLayer.isVivo)
                     return;
 
-                using (AndroidJavaClass native_method =
+                using (AndroidJavaClass activityClass =
                     new AndroidJavaClass("com.norrevo.evlera.UnityPlayerActivity"))
                 {
-                    native_method.CallStatic("ShowVideo", null);
+                    activityClass.CallStatic("ShowVideo", null);
                 }
             }
         }
