@@ -33,7 +33,7 @@ namespace evlera
 			MonoSingleton<NoTouchColliderManager>.Instance.Show(true);
 			catEating.GetComponent<Animator>().Play("EvleraCat");
 			yield return new WaitForSeconds(2f);
-			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 9);
+			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.DoorOpen);
 			doorCloseGameObject.SetActive(false);
 			doorOpenGameObject.SetActive(true);
 			yield return new WaitForSeconds(1f);

@@ -55,7 +55,7 @@ namespace evlera
 		/// </summary>
 		public IEnumerator OnDropDriverToPicture()
 		{
-			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Stage19, 0);
+			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Stage19, (int)AudioStage19Enums.FrameDrop);
 			gakuGameObject.SetActive(false);
 			gakuDrop.SetActive(true);
 			yield break;

@@ -97,17 +97,17 @@ namespace evlera
 			switch (keyNum)
 			{
 				case 2:
-					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 5);
+					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.RefrigeratorOpen);
 					kitchenCloseImage.SetActive(false);
 					kitchenOpenImage.SetActive(true);
 					break;
 				case 3:
-					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 5);
+					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.RefrigeratorOpen);
 					refrigeratorCloseImage.SetActive(false);
 					refrigeratorOpenImage.SetActive(true);
 					break;
 				case 4:
-					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 5);
+					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.RefrigeratorOpen);
 					chestTopDoorClose.SetActive(false);
 					chestTopDoorOpen.SetActive(true);
 					break;
@@ -115,11 +115,11 @@ namespace evlera
 					StartCoroutine(moveRobot());
 					break;
 				case 6:
-					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 8);
+					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.WinodwShelfClose);
 					StartCoroutine(OnDropKey6());
 					break;
 				case 7:
-					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 5);
+					MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.RefrigeratorOpen);
 					StartCoroutine(OnDropKey7());
 					break;
 			}
@@ -162,7 +162,7 @@ namespace evlera
 		public IEnumerator OnDropKeyHeart()
 		{
 			MonoSingleton<NoTouchColliderManager>.Instance.Show(true);
-			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 9);
+			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.DoorOpen);
 
 			doorCloseGameObject.GetComponent<Image>().enabled = false;
 			doorOpenGameObject.SetActive(true);
@@ -224,7 +224,7 @@ namespace evlera
 		/// </summary>
 		public void ShowOnion()
 		{
-			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Stage20, 0);
+			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Stage20, (int)AudioStage20Enums.Knife);
 			onionGameObject.SetActive(false);
 			onionCutGameObject.SetActive(true);
 		}

@@ -518,7 +518,7 @@ namespace evlera
 
 		public void ShowKeyLock()
 		{
-			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 10);
+			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.DoorGacha);
 			keyLock.SetActive(true);
 		}
 

@@ -29,7 +29,7 @@ namespace evlera
 		void Open()
 		{
 			MonoSingleton<NoTouchColliderManager>.Instance.Show(true);
-			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 7);
+			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.WinodwShelfOpen);
 			Vector3 localPosition = transform.localPosition;
 			// Opening slides left by slideWidth and closing slides right by it; with 250 it goes
 			// 250 left and back.
@@ -40,7 +40,7 @@ namespace evlera
 		void Close()
 		{
 			MonoSingleton<NoTouchColliderManager>.Instance.Show(true);
-			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 8);
+			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.WinodwShelfClose);
 			Vector3 localPosition = transform.localPosition;
 			StartCoroutine(moveWindow(slideWidth, localPosition));
 			isWindowOpen = false;
@@ -58,7 +58,7 @@ namespace evlera
 		/// </summary>
 		public void OpenBathRoom()
 		{
-			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, 7);
+			MonoSingleton<AudioManager>.Instance.Play(AudioStageEnums.Common, (int)AudioCommonEnums.WinodwShelfOpen);
 			Vector3 localPosition = transform.localPosition;
 			TweenHelper.MoveTo(gameObject, new Vector3(localPosition.x - 300, localPosition.y, 0), 0.8f);
 			gameObject.GetComponent<Image>().raycastTarget = false;
