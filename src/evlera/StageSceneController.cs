@@ -228,12 +228,12 @@ namespace evlera
 		{
 			switch (nowRoom)
 			{
-				case 1:
+				case ROOM_LEFT:
 					TweenHelper.MoveTo(stageGameObject, new Vector3(1080, 0, 0), 0.8f);
 					LeftButton.SetActive(false);
 					RightButton.SetActive(true);
 					break;
-				case 2:
+				case ROOM_CENTER:
 					TweenHelper.MoveTo(stageGameObject, new Vector3(0, 0, 0), 0.8f);
 					LeftButton.SetActive(true);
 					RightButton.SetActive(true);
@@ -241,7 +241,7 @@ namespace evlera
 					// button.
 					setMoveButton();
 					break;
-				case 3:
+				case ROOM_RIGHT:
 					TweenHelper.MoveTo(stageGameObject, new Vector3(-1080, 0, 0), 0.8f);
 					RightButton.SetActive(false);
 					LeftButton.SetActive(true);
@@ -492,12 +492,12 @@ namespace evlera
 			stage12PrefabController.InfiniteScrollRoom(move);
 			switch (move)
 			{
-				case 1:
+				case MOVE_LEFT:
 					// Moves relative to the current position, since stage 12 has no fixed room
 					// positions.
 					TweenHelper.MoveTo(stageGameObject, new Vector3(stageGameObject.transform.localPosition.x + 1080, 0, 0), 0.8f, "AfterMoveToCallBack", gameObject);
 					break;
-				case 2:
+				case MOVE_RIGHT:
 					TweenHelper.MoveTo(stageGameObject, new Vector3(stageGameObject.transform.localPosition.x - 1080, 0, 0), 0.8f, "AfterMoveToCallBack", gameObject);
 					break;
 			}
@@ -532,7 +532,7 @@ namespace evlera
 			recipitErrorDialog.SetActive(true);
 		}
 
-		static int stageAdShowRate = 3;
+		static int stageAdShowRate = GameDef.StageAdConsts.SHOW_RATE;
 		static int gameOverAdCount = 0;
 	}
 }
