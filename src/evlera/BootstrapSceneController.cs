@@ -18,7 +18,7 @@ namespace evlera
         public void ReloadStageScene(){
             // Every reload counts toward adCount, whether or not a banner is hidden.
             BGLayer.adCount += 1;
-            if(BGLayer.haveAd && BGLayer.haveAd){
+            if(BGLayer.haveAd){
                 // The banner is hidden on reload only for stages 12, 13, 16 and 17.
                 if(BGLayer.stageId == 12 || BGLayer.stageId == 13 || BGLayer.stageId == 16 || BGLayer.stageId == 17){
                     // Calls a static method on the Android activity class through JNI; this works

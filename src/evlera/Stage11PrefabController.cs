@@ -131,7 +131,7 @@ namespace evlera
             doorOpenGameObject.SetActive(true);
             // The result is decided by whether the konnyaku door object is visible at the moment
             // of the tap.
-            var isSuccess = connyakuDoorGameObject.activeInHierarchy ? true : false;
+            var isSuccess = connyakuDoorGameObject.activeInHierarchy;
             StartCoroutine(StageFinish(isSuccess));
         }
 

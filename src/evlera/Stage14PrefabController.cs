@@ -51,7 +51,7 @@ namespace evlera
             doorCloseGameObject.SetActive(false);
             doorOpenGameObject.SetActive(true);
             // The result is decided by whether the stump trap is visible when the door is tapped.
-            var isSuccess = trapStumpImage.activeInHierarchy ? true : false;
+            var isSuccess = trapStumpImage.activeInHierarchy;
             StartCoroutine(StageFinish(isSuccess));
         }
         //  成功・失敗条件を満たしているかを判定し、ステージクリアのアニメーション

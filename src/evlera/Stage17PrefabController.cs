@@ -50,7 +50,7 @@ namespace evlera
 			doorOpenGameObject.SetActive(true);
 			// IsSuccessFlg is read only when the door is clicked; later drops do not change an
 			// ending already started.
-			var result = dropController.IsSuccessFlg ? true : false;
+			var result = dropController.IsSuccessFlg;
 			StartCoroutine(StageFinish(result));
 		}
 
