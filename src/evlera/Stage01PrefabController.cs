@@ -159,9 +159,7 @@ namespace evlera
 
             Transform circlePrefab = stepPrefabGameObject.transform.Find("Circle");
 
-            GameObject instantiatedGameObject = stageSceneController.tutorialGameObject;
-
-            stepPrefabGameObject.transform.SetParent(instantiatedGameObject.transform, false);
+            stepPrefabGameObject.transform.SetParent(stageSceneController.tutorialGameObject.transform, false);
 
             // Steps 1 and 4 move on when the whole prefab is tapped; steps 2, 3, 5 and 7 only
             // through their Circle child. Step 6 moves on through adhesiveAfter's callback.
@@ -302,9 +300,9 @@ namespace evlera
 
             MonoSingleton<DataManager>.Instance.SaveData<int>("StageId", 2);
 
-            int clookStageId = MonoSingleton<DataManager>.Instance.GetData<int>("ClearStageId");
+            int clearStageId = MonoSingleton<DataManager>.Instance.GetData<int>("ClearStageId");
             // Sets ClearStageId to 1 only if it is still 0, so later progress is never lowered.
-            if (clookStageId == 0)
+            if (clearStageId == 0)
             {
                 MonoSingleton<DataManager>.Instance.SaveData<int>("ClearStageId", 1);
             }
