@@ -40,20 +40,20 @@ namespace evlera
             string imageName = imageSprite.name;
 
             //  ローカライズする際の画像を読み込むIDのpath
-            string str = localizeResourcesPath;
+            string spritePath = localizeResourcesPath;
             // Types and folders are paired by index, so both arrays must keep the same order. An
             // unmatched language leaves the pattern unformatted.
             for (int i = 0; i < LocalizeTypeConsts.Consts.Length; i++)
             {
                 if (LocalizeTypeConsts.Consts[i] == language)
                 {
-                    str = string.Format(str, LocalizePathConsts.Consts[i], imageName);
+                    spritePath = string.Format(spritePath, LocalizePathConsts.Consts[i], imageName);
                 }
 
             }
 
             //  ローカライズされた画像を読み込む
-            var sprite = Resources.Load<Sprite>(str);
+            var sprite = Resources.Load<Sprite>(spritePath);
 
             //  画像が読み込めたか確認
             if (!sprite)

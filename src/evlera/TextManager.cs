@@ -36,49 +36,49 @@ namespace evlera
         void ChangeForLocalize()
         {
             //  テキストを入れる
-            string str = string.Empty;
+            string localizedText = string.Empty;
 
             //  指定したテキストを取得
             switch (localizeTextEnum)
             {
-                // Values with no case below leave str empty and blank the Text, so each new enum
-                // value needs a case here.
+                // Values with no case below leave localizedText empty and blank the Text, so each new
+                // enum value needs a case here.
                 default:
                     break;
                 case LocalizeTextEnums.startText:
                     // A key missing from the loaded dictionaries is shown as the key itself, such
                     // as START_TEXT.
-                    str = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.startText);                   //  スタートテキスト
+                    localizedText = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.startText);                   //  スタートテキスト
                     break;
                 case LocalizeTextEnums.commonItemGetText:
-                    str = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonItemGetText);            //  アイテム取得テキスト
+                    localizedText = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonItemGetText);            //  アイテム取得テキスト
                     break;
                 case LocalizeTextEnums.commonPrivacyPoricyText:
-                    str = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonPrivacyPoricyText);    //  プライバーシーポリシー
+                    localizedText = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonPrivacyPoricyText);    //  プライバーシーポリシー
                     break;
                 case LocalizeTextEnums.nextworkErrorText:
-                    str = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.nextworkErrorText);           //  ネットワークエラーテキスト
+                    localizedText = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.nextworkErrorText);           //  ネットワークエラーテキスト
                     break;
                 case LocalizeTextEnums.commonItemFullText:
-                    str = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonItemFullText);          //  アイテム一杯テキスト
+                    localizedText = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonItemFullText);          //  アイテム一杯テキスト
                     break;
                 case LocalizeTextEnums.commonItemLockText:
-                    str = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonItemLockText);          //  アイテムロックテキスト
+                    localizedText = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonItemLockText);          //  アイテムロックテキスト
                     break;
                 case LocalizeTextEnums.commonRecommendText:
-                    str = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonRecommendText);         //  おすすめテキスト
+                    localizedText = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonRecommendText);         //  おすすめテキスト
                     break;
                 case LocalizeTextEnums.commonRecipitLockText:
-                    str = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonRecipitLockText);         //  レシピでアイテムロックテキスト
+                    localizedText = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.commonRecipitLockText);         //  レシピでアイテムロックテキスト
                     break;
                 case LocalizeTextEnums.adwErrorText:
-                    str = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.adwErrorText);               //  ＡｄＷｏｒｋｓ用エラーテキスト
+                    localizedText = LocalizeManager.Instance.GetLocalizedText(LocalizeTextConsts.adwErrorText);               //  ＡｄＷｏｒｋｓ用エラーテキスト
                     break;
 
             }
 
             //  テキストを変更する
-            gameObject.GetComponent<Text>().text = str;
+            gameObject.GetComponent<Text>().text = localizedText;
         }
     }
 }

@@ -27,11 +27,11 @@ namespace evlera
             Debug.Log("Top Scene Start");
             setStageNumber();
             // Recommend areas always start hidden; null slots in the array are skipped.
-            foreach (GameObject g in recommendAreas)
+            foreach (GameObject recommendArea in recommendAreas)
             {
-                if (g != null)
+                if (recommendArea != null)
                 {
-                    g.SetActive(false);
+                    recommendArea.SetActive(false);
                 }
             }
         }
@@ -44,10 +44,10 @@ namespace evlera
         {
             for (int i = 0; i < GameDef.StageImageConsts.idNames.Length; i++)
             {
-                var obj = Instantiate(stageNumberGameObject);
-                var controller = obj.GetComponent<TopStageSelectPrefabController>();
+                var stageSelectObject = Instantiate(stageNumberGameObject);
+                var controller = stageSelectObject.GetComponent<TopStageSelectPrefabController>();
                 // worldPositionStays false keeps the prefab's local layout inside the list.
-                obj.transform.SetParent(wrapListGameObject.transform, false);
+                stageSelectObject.transform.SetParent(wrapListGameObject.transform, false);
                 controller.StageId = i;
                 controller.TopSceneController = this;
                 int clearStageid = MonoSingleton<DataManager>.Instance.GetData<int>("ClearStageId");
@@ -69,17 +69,17 @@ namespace evlera
         public void DisableSelectIcon()
         {
             var all = GameObject.FindGameObjectsWithTag("StageSelectPrefab");
-            foreach (var obj in all)
+            foreach (var stageSelectObject in all)
             {
-                var controller = obj.GetComponent<TopStageSelectPrefabController>();
+                var controller = stageSelectObject.GetComponent<TopStageSelectPrefabController>();
                 if (!controller.IsSelect)
                 {
                     continue;
                 }
                 else
                 {
-                    obj.transform.Find("SecondImage").gameObject.SetActive(false);
-                    obj.transform.Find("FirstImage").gameObject.SetActive(true);
+                    stageSelectObject.transform.Find("SecondImage").gameObject.SetActive(false);
+                    stageSelectObject.transform.Find("FirstImage").gameObject.SetActive(true);
                 }
             }
         }

@@ -12,10 +12,10 @@ namespace evlera.GameDef
         public static string GetStageImagePath(int stageId)
         {
             //  カード画像の配列からカードのIDに一致する配列を探す
-            var str = idNames[stageId];
+            var idName = idNames[stageId];
             // stageId indexes idNames directly from 0, so only 0 to 19 are valid and others throw.
             // 0 gives Sprite/ItemImage/item_26. item_66 appears twice, so two ids share one image.
-            return string.Format("Sprite/ItemImage/{0}", str);
+            return string.Format("Sprite/ItemImage/{0}", idName);
         }
 
         //  カードのId
