@@ -19,11 +19,11 @@ namespace evlera
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="key"></param>
-        /// <param name="json"></param>
-        public void SaveData<T>(string key, T json)
+        /// <param name="value"></param>
+        public void SaveData<T>(string key, T value)
         {
             // Saving to an existing key overwrites the earlier value.
-            ES2.Save(json, key);
+            ES2.Save(value, key);
         }
 
         /// <summary>
