@@ -95,9 +95,9 @@ namespace evlera
 
             //何も取得していない状態からの分岐を考えてのフラグ
             //どれか一つでも選ぶとfalseがひっくり返る
-            bool isGameOver = false;
+            bool hasItem = false;
 
-            // isGameOver actually means the item was found, and true skips the game-over path.
+            // hasItem is set when the item is found, and true skips the game-over path.
             foreach (GameObject itemGameObject in stageSceneController.UserItems)
             {
                 ItemPrefabController itemPrefabController = itemGameObject.GetComponent<ItemPrefabController>();
@@ -105,12 +105,12 @@ namespace evlera
                 if (itemPrefabController.itemId == itemId)
                 {
                     stageSceneController.ItemGetDialog(itemId);
-                    isGameOver = true;
+                    hasItem = true;
                     break;
                 }
             }
 
-            if (!isGameOver)
+            if (!hasItem)
             {
                 StartCoroutine(toGameOver());
             }
