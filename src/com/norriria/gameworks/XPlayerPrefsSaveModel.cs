@@ -468,7 +468,6 @@ namespace com.norriria.gameworks
             }
             catch (System.Exception ex)
             {
-                isLoaded = true;
                 Debug.LogError(ex.Message);
             }
             isLoaded = true;
